@@ -276,7 +276,7 @@ public class CCommonBtnManager : MonoBehaviour
 			case 50:
 				{
 					string strURL = "";
-					if (CLanguageManager.GetGameLanguage() == (int)CLanguageManager.ENUM_LANGUAGE.eKOREAN)
+					if (CLanguageManager.GetGameLanguage() == (int)CLanguageManager.LANGUAGE.KOREAN)
 					{
 						strURL = "http://cafe.example/community/6";
 					}

@@ -132,7 +132,7 @@ public class CCommonUIManager : MonoBehaviour
 			m_uiSpriteUpDown[nPoint].alpha = 1;
 			m_uiSpriteUpDown[nPoint + 1].alpha = 0;
 			nDec = nTempRank - nRank;
-			m_uiLabelRank[nPoint + 1].color = WelteLio.Convert.ConvertRGB2Color(38, 158, 189);
+			m_uiLabelRank[nPoint + 1].color = TRLib.Convert.ConvertRGB2Color(38, 158, 189);
 			m_uiLabelRank[nPoint + 1].text = nDec.ToString();
 		}
 		else if (nRank == nTempRank)
@@ -147,7 +147,7 @@ public class CCommonUIManager : MonoBehaviour
 			m_uiSpriteUpDown[nPoint + 1].alpha = 1;
 
 			nDec = nRank - nTempRank;
-			m_uiLabelRank[nPoint + 1].color = WelteLio.Convert.ConvertRGB2Color(240, 85, 85);
+			m_uiLabelRank[nPoint + 1].color = TRLib.Convert.ConvertRGB2Color(240, 85, 85);
 			m_uiLabelRank[nPoint + 1].text = nDec.ToString();
 		}
 	}

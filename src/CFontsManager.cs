@@ -33,7 +33,7 @@ public class CFontsManager : MonoBehaviour
 	public Font GetLocalizingFont()
 	{
 		// m_fChinese 폰트를 쓰는 언어인 경우
-		if(CLanguageManager.GetGameLanguage() == SystemLanguage.Bulgarian)
+		if(CLanguageManager.GetGameLanguage() == (int)SystemLanguage.Bulgarian)
 		{
 			return m_fChinese;
 		}

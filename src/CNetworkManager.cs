@@ -92,7 +92,7 @@ public class CNetworkManager : MonoBehaviour
             m_mpiData[a].nState = 0;
             m_mpiData[a].nScore = 0;
             m_mpiData[a].nGameScore = 0;
-            m_mpiData[a].nReadyState = CSystemConfig.MULTI_READY.NONE;
+            m_mpiData[a].nReadyState = CSystemConfig.MULTIROOM_READY.NOT;
         }
     }
 
@@ -162,7 +162,7 @@ public class CNetworkManager : MonoBehaviour
     {
         int nIndex = GetPlayerIndex(nID);
         if(nIndex < 0)
-            return CSystemConfig.MULTI_READY.NONE;
+            return CSystemConfig.MULTIROOM_READY.NOT;
         
         return m_mpiData[nIndex].nReadyState;
     }
@@ -776,7 +776,7 @@ public class CNetworkManager : MonoBehaviour
     public void JoinRoom()
     {
         CUserInfo.SetMultiplayer(true);
-        if(CUserInfo.GetMultiType() == CSystemConfig.MULTI_GOGOAL.FRIENDS)
+        if(CUserInfo.GetMultiType() == (int)CSystemConfig.MULTI_TYPE.FRIEND)
         {
             return;
         }

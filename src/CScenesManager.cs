@@ -44,7 +44,7 @@ public class CScenesManager : MonoBehaviour {
 	public void ChangeScene (CSystemConfig.STATE state, int nOption = 0 ) {
 
 		// Every screen and the shared in-game panel are hidden first, so each branch only has to
-		// enable its own. The multiplay panel is left alone here and is hidden only on MAIN.
+		// enable its own. The multiplay panel is left alone here and is hidden only on TITLE.
 		m_goTitle.SetActive (false);
 		m_goReady.SetActive (false);
 		m_goInGame.SetActive (false);
@@ -56,7 +56,7 @@ public class CScenesManager : MonoBehaviour {
 		// nOption is used only by the game-over screen.
 		CSystemConfig.stateGame = state;
 
-		if (CSystemConfig.stateGame == CSystemConfig.STATE.MAIN) {
+		if (CSystemConfig.stateGame == CSystemConfig.STATE.TITLE) {
 			m_goTitle.SetActive (true);
 			m_goTitle.GetComponent<CUIMainManager> ().ShowMain ();
 

@@ -135,7 +135,7 @@ public class CSocialManager : MonoBehaviour {
 		});
 	}
 
-	public void ReportAchievement( int nIndex, int nPoint) {
+	public void ReportAchievement( int nIndex, int nPoint = 100) {
 
 		string strId = string.Empty;
 

@@ -17,6 +17,129 @@ public static class CSystemConfig
 
     public static STATE stateGame = STATE.TITLE;
 
+	public enum PLAY
+	{
+		OVER_TIME = 2
+	};
+
+	public enum EGAMELEVEL
+	{
+		EASY = 0,
+		NORMAL = 1,
+		ARCADE = 10
+	};
+
+	// 0 is caught by the mom, 1 hit by a car.
+	public enum EGAMEOVER_TYPE
+	{
+		NORMAL = 0
+	};
+
+	// The first four index CAchievementsInfo; the REACH_ ones index CSocialManager.ReportAchievement.
+	public enum EACHIEVEMENT
+	{
+		MON_EASY = 0,
+		SCORE_EASY = 1,
+		MON_NORMAL = 2,
+		SCORE_NORMAL = 3,
+		REACH_10PLAYCNT = 4,
+		REACH_100PLAYCNT = 5,
+		REACH_1000PLAYCNT = 6
+	};
+
+	public enum ESHARETYPE
+	{
+		FACEBOOK = 0,
+		TWITTER = 1
+	};
+
+	public enum CARTOON_NOTICE
+	{
+		REVIEW = 0,
+		QUIT = 1,
+		REVIEW_FINISH = 2,
+		REVIEW_LATER = 3
+	};
+
+	// Indexes of CUICartoonNoticeManager.m_goCartoonNotice; UNKNOWN shows none.
+	public enum CARTOON_NOTICE_TYPE
+	{
+		NOTICE_REVIEW = 0,
+		NOTICE_QUIT = 1,
+		NOTICE_UNKNOWN = 2
+	};
+
+	public enum MULTI_TYPE
+	{
+		RANDOM = 0,
+		FRIEND = 1
+	};
+
+	public const int BLOCK_BONUS_COND_MAX = 4;
+
+	public static class NOTICE_STATE
+	{
+		public const int ONE = 1;
+	}
+
+	// Chat window prefabs of CObjectManager.GetUIChatMsg.
+	public static class CHATWIN_TYPE
+	{
+		public const int ME = 0;
+		public const int OTHER = 1;
+		public const int INFO = 2;
+		public const int ROOMINFO = 3;
+	}
+
+	public static class MULTI_STATE
+	{
+		public const int LIVE = 0;
+		public const int DEAD = MULTIPLAY_RESULT_STATE.FINISH;
+	}
+
+	public static class MULTIPLAY_RESULT_STATE
+	{
+		public const int FINISH = 1;
+		public const int GIVEUP = 3;
+	}
+
+	public static class MULTI_JOINTYPE
+	{
+		public const int RANDOM = 0;
+		public const int SPECIFY = 1;
+		public const int NONE = 2;
+	}
+
+	public static class MULTI_ROOM_STATE
+	{
+		public const int NONE = 0;
+		public const int WAITING = 1;
+		public const int READYCOUNT = 2;
+		public const int OUT = 3;
+		public const int GAMESTART = 4;
+		public const int AWARDS = 5;
+	}
+
+	public static class MULTIROOM_READY
+	{
+		public const int NOT = 0;
+		public const int YET = 1;
+	}
+
+	public static class MULTI_CHATINFO
+	{
+		public const int ADD = 0;
+	}
+
+	// A racer's input as sent by InputMouse: CGamePlayManager's nState.
+	public static class GAME_STATE_CHANGE
+	{
+		public const int NONE = 0;
+		public const int GO = 1;
+		public const int STAY_MAX = 2;
+		public const int STOP = 3;
+	}
+
 	private static bool m_bSound;
 	private static bool m_bVoice;
 	private static long m_lAdsNextTime;

@@ -254,7 +254,7 @@ public class CUIGameOverManager : MonoBehaviour
 
 		if ( CUserInfo.GetReviewStat() == 0 && CSystemConfig.GetTodayPlayCnt() % 14 == 0 )
 		{
-			GameObject.FindGameObjectWithTag("UIPopupCartoonNotice").GetComponent<CUICartoonNoticeManager>().Show((int)CSystemConfig.EPOPUP_NOTICECARTOON.REVIEW);
+			GameObject.FindGameObjectWithTag("UIPopupCartoonNotice").GetComponent<CUICartoonNoticeManager>().Show((int)CSystemConfig.CARTOON_NOTICE.REVIEW);
 		}
 
 		if ( CUserInfo.GetGameLevel() == (int)CSystemConfig.EGAMELEVEL.EASY )
@@ -339,8 +339,8 @@ public class CUIGameOverManager : MonoBehaviour
 				break;
 			}
 
-			nMinutes = WelteLio.Convert.Ticks2Minute(lRemainTicks);
-			nSeconds = WelteLio.Convert.Ticks2Second(lRemainTicks);
+			nMinutes = TRLib.Convert.Ticks2Minute(lRemainTicks);
+			nSeconds = TRLib.Convert.Ticks2Second(lRemainTicks);
 
 			string	strAds = CLanguageManager.GetLanguage("Btn_Ads_002") + nMinutes.ToString("00") + " : " + nSeconds.ToString("00");
 
@@ -380,7 +380,7 @@ public class CUIGameOverManager : MonoBehaviour
 		m_uiLabelNewspager[3].text = CLanguageManager.GetLanguage("Newspaper_002") + CLanguageManager.GetLanguage(strName);
 		strName = "ModeTitle" + CUserInfo.GetGameLevel().ToString("00");
 		m_uiLabelNewspager[4].text = CLanguageManager.GetLanguage(strName);
-		if ( CLanguageManager.GetGameLanguage() == (int)CLanguageManager.ELANGUAGETYPE.KOREA )
+		if ( CLanguageManager.GetGameLanguage() == (int)CLanguageManager.LANGUAGE.KOREAN )
 		{
 			m_uiSpriteNewspaperAds.spriteName = "sprite_newspager_ads_kr";
 		}

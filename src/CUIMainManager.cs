@@ -18,7 +18,7 @@ public class CUIMainManager : MonoBehaviour
 
 	void Start ()
     {
-		if(CLanguageManager.GetGameLanguage() == CSystemConfig.LANGUAGE_KR)
+		if(CLanguageManager.GetGameLanguage() == (int)CLanguageManager.LANGUAGE.KOREAN)
 		{
 			m_uiSpriteTitle.spriteName="bg_main_title";
 		}

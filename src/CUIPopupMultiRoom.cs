@@ -147,7 +147,7 @@ public class CUIPopupMultiRoom : MonoBehaviour {
 
 	public void ShowRoomMsg()
 	{
-		if( m_cNM.GetRoomState() != (int)CSystemConfig.MULTIROOM_STATE.WAIT )
+		if( m_cNM.GetRoomState() != CSystemConfig.MULTI_ROOM_STATE.WAITING )
 			return;
 
 		if( m_cNM.GetRoomPlayerCnt() == 1 )

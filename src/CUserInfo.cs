@@ -439,6 +439,7 @@ public static class CUserInfo{
 	public static void	SetMultiScore(int nScore)
 	{
 		m_nMultiScore = CTRAntiMemoryHack.EncryptionInt(nScore);
+		SecurityPlayerPrefs.SetInt("MultiScore", nScore);
 	}
 	public static int	GetMultiScore()
 	{
