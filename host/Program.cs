@@ -105,7 +105,7 @@ static class Program
 		return Object.FindObjectsOfType<CInGameButtonManager>().FirstOrDefault()?.gameObject;
 	}
 
-	// What the screen shows: active labels and sprites that are not moved off the screen.
+	// What the screen shows: active, visible labels and sprites that are not moved off the screen.
 	static void Show()
 	{
 		foreach (GameObject go in EngineHost.AllObjects().Where(g => g.activeInHierarchy))
@@ -115,7 +115,7 @@ static class Program
 			{
 				continue;
 			}
-			foreach (UIWidget widget in go.GetComponents<UIWidget>().Where(c => c.enabled))
+			foreach (UIWidget widget in go.GetComponents<UIWidget>().Where(c => c.enabled && c.alpha > 0f))
 			{
 				if (widget is UILabel label)
 				{

@@ -238,7 +238,8 @@ static class Scene
 		Put(option, option.gameObject, "m_goOption", "m_goLanguage");
 		Put(option, F(option, "m_goOption"), "m_uiLabelBtnShowIntro", "m_uiLabelBtnQuality", "m_uiLabelVoice", "m_goBtnLogout");
 		Put(option, F(option, "m_goLanguage"), "m_uiLabelLanguageExplain");
-		Put(upgrade, upgrade.gameObject, "m_goBoardExDialog");
+		Put(upgrade, upgrade.gameObject, "m_goBoardExDialog", "m_goUnlock");
+		Put(upgrade, F(upgrade, "m_goUnlock"), "m_uiLabelUnlockPrice");
 		Put(upgrade, F(upgrade, "m_goBoardExDialog"), "m_uiLabelDialogTitle", "m_uiSpriteBoardBG", "m_goBtnGetCB", "m_uiLabelCBName", "m_uiLabelCBContent", "m_uiLabelCBCoin", "m_uiSpriteCBLine", "m_uiSpriteCBMark");
 		Put(free, free.gameObject, "m_goWaitAds");
 		Put(free, F(free, "m_goWaitAds"), "m_uiLabelMin", "m_uiLabelSec");
@@ -253,6 +254,11 @@ static class Scene
 		Put(cartoonNotice, F(cartoonNotice, "m_goBoard"), "m_goCartoonNotice");
 		Put(cartoonNotice, FA(cartoonNotice, "m_goCartoonNotice")[0], "m_uiLabelReview");
 		Put(cartoonNotice, FA(cartoonNotice, "m_goCartoonNotice")[1], "m_uiLabelQuit");
+		Put(gpm, uiMain, "m_uiLabelStats");
+		Put(scenes, gpm.m_goButtons, "m_uiLabelFreeBtn");
+		Put(popup, popupBG, "m_uiSpritePopupBG");
+		Put(popup, noticeBG, "m_uiSpritePopupNoticeBG");
+		Put(popup, F(option, "m_goOption"), "m_uiSpriteSoundBtn");
 		EngineHost.Fill();
 
 		// What the scripts call GetComponent / GetComponentInChildren on.
@@ -262,6 +268,10 @@ static class Scene
 		gpm.m_goBGCutin.AddComponent<UISprite>();
 		Put(gpm.m_goBtnAccelerator.AddComponent<CUITipManager>(), gpm.m_goBtnAccelerator, "m_uiLabelTip");
 		gacha.m_goSpeechBubble.AddComponent<UILabel>();
+		foreach (GameObject go in new[] { main.m_goBubbleTip, main.m_goSnackBubbleTip, main.m_goAchievementBubbleTip, gacha.m_goTxtNew, inGame.m_goPause, inGame.m_goPlay })
+		{
+			go.AddComponent<UISprite>();
+		}
 		foreach (GameObject go in ready.m_goCaution)
 		{
 			go.AddComponent<UISprite>();

@@ -129,7 +129,7 @@ public class CSoundsManager : MonoBehaviour
 
 	public void PlayVoice(int nVoice)
 	{
-		if (CSystemConfig.IsVoice() == false)
+		if (CSystemConfig.IsSound() == false || CSystemConfig.IsVoice() == false)
 			return;
 
 		m_asVoice.clip = m_acVoice[nVoice];

@@ -476,11 +476,11 @@ public class CUIGameOverManager : MonoBehaviour
 
 		if ( nShareType == (int)CSystemConfig.ESHARETYPE.FACEBOOK )
 		{
-			GameObject.FindGameObjectWithTag("GameEngine").GetComponent<CSocialManager>().ShareFacebook();
+			if ( GameObject.FindGameObjectWithTag("GameEngine").GetComponent<CSocialManager>().ShareFacebook() )		FinishShare(nShareType);
 		}
 		else if ( nShareType == (int)CSystemConfig.ESHARETYPE.TWITTER )
 		{
-			GameObject.FindGameObjectWithTag("GameEngine").GetComponent<CSocialManager>().ShareTwitter();
+			if ( GameObject.FindGameObjectWithTag("GameEngine").GetComponent<CSocialManager>().ShareTwitter() )		FinishShare(nShareType);
 		}
 
 		yield return new WaitForSeconds(2f);

@@ -12,7 +12,7 @@ public static class PhotonNetwork
 	const short ERR_GAME_EXISTS = 32766, ERR_GAME_FULL = 32765, ERR_NO_GAME = 32758, ERR_NO_MATCH = 32760;
 
 	static readonly Dictionary<string, Room> s_dicRooms = new Dictionary<string, Room>();
-	static List<KeyValuePair<string, object[]>> s_listQueue = new List<KeyValuePair<string, object[]>>();
+	static List<Tuple<string, object[], Action>> s_listQueue = new List<Tuple<string, object[], Action>>();
 	static PhotonService s_cService;
 	static bool s_bInLobby;		// in the lobby or joining it
 
@@ -133,9 +133,9 @@ public static class PhotonNetwork
 			return false;
 		}
 
+		// As in PUN, the room stays until the server has answered.
 		Console.WriteLine("[Photon] leave room " + room.name);
-		RemoveLocalPlayer();
-		Queue("OnLeftRoom");
+		Queue("OnLeftRoom", null, RemoveLocalPlayer);
 		EnterLobby();
 		return true;
 	}
@@ -180,28 +180,31 @@ public static class PhotonNetwork
 		player.ID = -1;
 	}
 
-	static void Queue(string strCallback, object arg = null)
+	// apply runs when the server's answer arrives, just before the callback.
+	static void Queue(string strCallback, object arg = null, Action apply = null)
 	{
 		if (s_cService == null)
 			s_cService = new GameObject("PhotonService").AddComponent<PhotonService>();
-		s_listQueue.Add(new KeyValuePair<string, object[]>(strCallback, arg == null ? new object[0] : new[] { arg }));
+		s_listQueue.Add(Tuple.Create(strCallback, arg == null ? new object[0] : new[] { arg }, apply));
 	}
 
 	// Hands the queued callbacks to every component on the scene's active objects, private methods too.
 	internal static void Deliver()
 	{
-		List<KeyValuePair<string, object[]>> listNow = s_listQueue;
-		s_listQueue = new List<KeyValuePair<string, object[]>>();
+		List<Tuple<string, object[], Action>> listNow = s_listQueue;
+		s_listQueue = new List<Tuple<string, object[], Action>>();
 
-		foreach (KeyValuePair<string, object[]> cb in listNow)
+		foreach (Tuple<string, object[], Action> cb in listNow)
 		{
+			if (cb.Item3 != null)
+				cb.Item3();
 			foreach (MonoBehaviour mb in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
 			{
 				foreach (MethodInfo mi in mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 				{
-					if (mi.Name != cb.Key)
+					if (mi.Name != cb.Item1)
 						continue;
-					object[] args = mi.GetParameters().Length == 0 ? null : cb.Value;
+					object[] args = mi.GetParameters().Length == 0 ? null : cb.Item2;
 					mi.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, args, null);
 					break;
 				}
