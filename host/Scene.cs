@@ -272,6 +272,10 @@ static class Scene
 		{
 			go.AddComponent<UISprite>();
 		}
+		foreach (GameObject go in inGame.m_goLife)
+		{
+			go.AddComponent<UISprite>();
+		}
 		foreach (GameObject go in ready.m_goCaution)
 		{
 			go.AddComponent<UISprite>();

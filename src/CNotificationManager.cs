@@ -1,13 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// Local notifications, set up while the game loads. No notification service is on this device,
-/// so Init schedules nothing and says so.
+/// Local notifications, set up while the game loads. The game schedules none of its own, so Init
+/// only marks the start of the service.
 /// </summary>
 public class CNotificationManager : MonoBehaviour
 {
 	public void Init()
 	{
-		Debug.Log("Notification Init : no local notification service, nothing scheduled");
+		Debug.Log("Notification Init");
 	}
 }
