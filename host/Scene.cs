@@ -2,6 +2,7 @@
 // components, the cross references of their fields, the buttons of each screen (CCommonBtnManager
 // index and sub-index) and the activity each screen has at launch. The rest of the fields are filled
 // by the engine stand-in's scene-filling step.
+using System.Linq;
 using UnityEngine;
 
 static class Scene
@@ -246,7 +247,7 @@ static class Scene
 		Put(notice, notice.gameObject, "m_goAdsBonus");
 		Put(notice, F(notice, "m_goAdsBonus"), "m_uiLabelCoins", "m_uiSpriteBlock", "m_uiLabelBonusTitle");
 		Put(multiplay, multiplay.gameObject, "m_goConnectServer", "m_goLobby");
-		Put(multiplay, F(multiplay, "m_goConnectServer"), "m_goBtnJoin", "m_uiLabelName", "m_uiLabelScore", "m_uiSpriteLoading", "m_uiSpriteCharacter", "m_uiSpriteCharacterBG", "m_uiLabelMultiType", "m_uiLabelBtnJoin");
+		Put(multiplay, F(multiplay, "m_goConnectServer"), "m_uiLabelMsg", "m_goBtnJoin", "m_uiLabelName", "m_uiLabelScore", "m_uiSpriteLoading", "m_uiSpriteCharacter", "m_uiSpriteCharacterBG", "m_uiLabelMultiType", "m_uiLabelBtnJoin");
 		Put(multiplay, F(multiplay, "m_goLobby"), "m_goBoardRandom", "m_goBoardFriend", "m_uiGridChat", "m_uiLableLobbyUserCnt", "m_uiLabelBtnRandom", "m_uiLabelBtnFriend", "m_uiLabelBtnChat", "m_uiScrollViewChat", "m_uiSpriteMultiBoard");
 		Put(multiplay, F(multiplay, "m_goBoardRandom"), "m_uiLabelBtnJoinRandom");
 		Put(multiplay, F(multiplay, "m_goBoardFriend"), "m_uiLabelFriendNotice", "m_uiLabelBtnJoinFriend");
@@ -272,7 +273,7 @@ static class Scene
 		{
 			go.AddComponent<UISprite>();
 		}
-		foreach (GameObject go in inGame.m_goLife)
+		foreach (GameObject go in inGame.m_goLife.Concat(main.m_goBtnExtra))
 		{
 			go.AddComponent<UISprite>();
 		}

@@ -1113,6 +1113,7 @@ public class CGamePlayManager : MonoBehaviour {
 					yield return new WaitForEndOfFrame();
 				}
 			}
+			m_uiLabelCoin.text = nNowCoin.ToString();
 		}
 	}
 

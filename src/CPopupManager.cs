@@ -270,8 +270,8 @@ public class CPopupManager : MonoBehaviour {
 	/// <summary>
 	/// Returns the code of the first open popup in this order, or 0 when none is open. LevelUp is
 	/// checked first, so it wins when several are open. Codes of 100 and above (LevelUp,
-	/// Multiplayer, MultiRoom) are treated by the back-button handler as not closable. Achievements
-	/// and Notice have no code here.
+	/// Multiplayer, MultiRoom) are treated by the back-button handler as not closable. Notice has no
+	/// code here.
 	/// </summary>
 	public int GetActive () {
 
@@ -301,6 +301,9 @@ public class CPopupManager : MonoBehaviour {
 		}
 		if (m_goPopupCollect.activeSelf) {
 			return 8;
+		}
+		if (m_goPopupAchievements.activeSelf) {
+			return 9;
 		}
 		if (m_goPopupMultiplayer.activeSelf) {
 			return 101;

@@ -1,0 +1,111 @@
+// Jobs of the run and after it (../shared/JOBS.md 2, 3, 13, 16), each played through the start
+// program: a prefs file, a command script, and what the game prints.
+using System.Linq;
+using Xunit;
+using static HostRun;
+
+public class RunJobs
+{
+	const string OneRun = "tap 10\npress\nwait 3\nrelease\nwait 20\n";
+
+	// 2. The ready screen shows today's character; the kid runs, stops, the mom catches up: the
+	// score is the best and goes to the leaderboard.
+	[Fact]
+	public void Run_CaughtByTheMomEndsOnTheGameOverScreen()
+	{
+		string o = Run("tap 10\nshow\npress\nwait 3\nrelease\nwait 20\nshow\n", Title + "TotalPlayCnt\t3\n");
+		string[] s = Shows(o);
+		int nScore = LastInt(s[1], "UIGameOver/m_goScores/m_uiScore");
+
+		Assert.NotEmpty(Last(s[0], "UIReady/m_goTodayCharacter/m_uiLabelTodayCharacterName"));
+		Assert.Contains("[Sound] m_acGameOverByMom", o);
+		Assert.True(nScore > 0 && nScore == LastInt(s[1], "UIGameOver/m_goScores/m_uiBest"), s[1]);
+		Assert.Contains("[GooglePlay] score " + nScore + " on LEADERBOARD_ID_1", o);
+	}
+
+	// 2. A start item is paid when the run starts: after its 2-second count-down the coin label
+	// shows what is left (plus any coin picked up on the road).
+	[Fact]
+	public void Run_StartItemIsPaidAtStart()
+	{
+		string o = Run("tap 10\ntap 72 0\nshow\npress\nwait 2.2\nshow\n", Title + "Coin\t100\n");
+		string[] s = Shows(o);
+		int nPicked = o.Split('\n').Count(l => l == "[Sound] m_acCoin");
+
+		Assert.Equal("30", Last(s[0], "UIReady/m_goStartItem/m_uiLabelItemCoin"));
+		Assert.Equal(70 + nPicked, LastInt(s[1], "UITop/Coin"));
+	}
+
+	// 2. Hit by a car with no life left: the punishment cartoon (RANDOM_SEED 5 puts a car there).
+	[Fact]
+	public void Run_HitByACarShowsThePunishment()
+	{
+		string o = Run("tap 10\n" + string.Concat(Enumerable.Repeat("press\nwait 1.5\nrelease\nwait 0.3\n", 12)) + "wait 15\nshow\n", seed: 5);
+
+		Assert.Contains("[Sound] m_acGameOverByCar", o);
+		Assert.Equal("Character00_punishment", Last(o, "UIGameOver/m_goPunishment/m_uiSpritePunishment"));
+	}
+
+	// 3. The first watch-ads tap is a free gift (+100), the next a rewarded video whose bonus
+	// notice pays and starts the 5-minute wait; a share pays 100 once.
+	[Fact]
+	public void GameOver_FreeGiftThenAdThenShareOnce()
+	{
+		string o = Run(OneRun + "wait 3\nshow\ntap 19\nwait 3\nshow\ntap 19\nshow\ntap 37\nwait 3\nshow\ntap 34 0\nwait 3\ntap 34 0\nwait 3\nshow\n");
+		string[] s = Shows(o);
+		int nBonus = LastInt(s[2], "UIPopupNotice/m_goAdsBonus/m_uiLabelCoins");
+
+		Assert.Equal(LastInt(s[0], "UITop/Coin") + 100, LastInt(s[1], "UITop/Coin"));
+		Assert.Contains("[Ads] rewarded video", o);
+		Assert.Equal(LastInt(s[1], "UITop/Coin") + nBonus, LastInt(s[3], "UITop/Coin"));
+		Assert.StartsWith("Next ad in\\n04 : 5", Last(s[3], "UIGameOver/m_goButtons/m_goBtnAds/m_uiLabelAds"));
+		Assert.Equal(LastInt(s[3], "UITop/Coin") + 100, LastInt(s[4], "UITop/Coin"));
+	}
+
+	// 3. The review prompt comes on the 14th play of the day, not before; writing one opens the store.
+	[Fact]
+	public void GameOver_ReviewPromptOnThe14thPlay()
+	{
+		string quick = "tap 10\npress\nwait 0.5\nrelease\nwait 14\n";
+		string o = Run(string.Concat(Enumerable.Repeat(quick, 13)) + "show\n" + quick + "show\ntap 31 0\nshow\n");
+		string[] s = Shows(o);
+
+		Assert.DoesNotContain("UIPopupCartoonNotice", s[0]);
+		Assert.Equal("Write a review", Last(s[1], "UIPopupCartoonNotice/m_goBoard/m_goCartoonNotice[0]/m_uiLabelReview[3]"));
+		Assert.Contains("> tap 31 0\n[Sound] m_acButton\n[OpenURL] ", o);
+		Assert.DoesNotContain("UIPopupCartoonNotice", s[2]);
+	}
+
+	// 13. Sign in (25); after a run the ranks (24) show rank 1, up 4 from the saved rank 5; the
+	// leaderboard (8) holds the score.
+	[Fact]
+	public void GooglePlay_SignInRanksAndLeaderboard()
+	{
+		string o = Run("tap 25\n" + OneRun + "tap 13\nwait 2\ntap 24\nwait 2\nshow\ntap 8\n", Title + "Rank\t5\n");
+		string s = Shows(o)[0];
+
+		Assert.Contains("[GooglePlay] signed in", o);
+		Assert.Equal("1", Last(s, "UIMain/m_goRankBoard/m_uiLabelRank[0]"));
+		Assert.Equal("4", Last(s, "UIMain/m_goRankBoard/m_uiLabelRank[1]"));
+		Assert.Matches(@"\[GooglePlay\]   LEADERBOARD_ID_1: [1-9]", o);
+	}
+
+	// 16. Name (too short -> notice), connect to the lobby, chat, quick match to a room, start
+	// alone: a 60-second race, the awards, back to the room; leave, log out.
+	[Fact]
+	public void Multiplay_LobbyRoomRaceAwards()
+	{
+		string o = Run("tap 57\ntap 60\ntype ab\ntap 37\ntap 60\ntype Runner\ntap 58\nwait 1\ntap 66\ntype hi\nshow\ntap 67\nwait 1\nshow\n"
+			+ "tap 65\nwait 5\npress\nwait 5\nrelease\nshow\nwait 55\nshow\nwait 10\nshow\ntap 59\nwait 1\ntap 1\nwait 1\nshow\n");
+		string[] s = Shows(o);
+
+		Assert.Contains("Show Notice : Please use 4 to 16 letters.", o);
+		Assert.Equal("hi", Last(s[0], "UIPopupMultiplay/m_goLobby/m_uiGridChat/Chat0(Clone)/m_uiLabelMsg"));
+		Assert.Equal("Runner", Last(s[1], "UIPopupMultiRoom/m_uiName"));
+		Assert.Equal("1st", Last(s[2], "UIInGameMulti/m_goMiniMap/m_uiLabelRank"));
+		Assert.NotNull(Last(s[2], "UICommonInGame/m_goTimeBar/m_uiLabelTime"));
+		Assert.Equal("Runner", Last(s[3], "UIInGameMulti/m_goAward/m_uiLabelAwardName[0]"));
+		Assert.Equal("Runner", Last(s[4], "UIPopupMultiRoom/m_uiName"));
+		Assert.Equal("Connect", Last(s[5], "UIPopupMultiplay/m_goConnectServer/m_uiLabelBtnJoin"));
+	}
+}
