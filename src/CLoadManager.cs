@@ -33,6 +33,8 @@ public class CLoadManager : MonoBehaviour
         nValue = SecurityPlayerPrefs.GetInt("ResultAdsCnt", 0);
         CUserInfo.SetResultAdsCnt((int)nValue);
 
+        CUserInfo.SetNextAdsTime(SecurityPlayerPrefs.GetLong("NextAdsTime", 0));
+
         nValue = SecurityPlayerPrefs.GetInt("BestScoreEasy", 0);
         CUserInfo.SetBestScoreEasy((int)nValue);
 

@@ -29,6 +29,7 @@ public static class RulesGame
 	static RulesGame()
 	{
 		PlayerPrefs.UseFile(PrefsFile);
+		AppDomain.CurrentDomain.ProcessExit += (sender, e) => File.Delete(PrefsFile);
 		Config.Init();
 		CLanguageManager.Init();
 		CCharactersInfo.Init();
