@@ -14,11 +14,7 @@ public enum PhotonTargets
 {
 	All,
 	Others,
-	MasterClient,
-	AllBuffered,
-	OthersBuffered,
-	AllViaServer,
-	AllBufferedViaServer
+	OthersBuffered
 }
 
 public struct PhotonMessageInfo
@@ -43,8 +39,6 @@ public class PhotonView : MonoBehaviour
 		Console.WriteLine("[Photon] RPC " + methodName + " -> " + target);
 
 		bool bToMe = target != PhotonTargets.Others && target != PhotonTargets.OthersBuffered;
-		if (target == PhotonTargets.MasterClient)
-			bToMe = PhotonNetwork.isMasterClient;
 		if (!bToMe)
 			return;
 

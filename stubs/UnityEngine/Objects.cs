@@ -30,11 +30,6 @@ namespace UnityEngine
 			return copy;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			return FindObjectsOfType<T>().FirstOrDefault();
-		}
-
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
 			return EngineHost.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.m_components).OfType<T>().ToArray();

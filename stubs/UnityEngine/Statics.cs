@@ -61,14 +61,10 @@ namespace UnityEngine
 			}
 		}
 
-		public static bool HasKey(string key) => m_values.ContainsKey(key);
-		public static void DeleteKey(string key) => m_values.Remove(key);
 		public static void DeleteAll() => m_values.Clear();
 
 		public static void SetInt(string key, int value) => m_values[key] = value.ToString();
 		public static int GetInt(string key, int defaultValue = 0) => m_values.TryGetValue(key, out string v) && int.TryParse(v, out int n) ? n : defaultValue;
-		public static void SetFloat(string key, float value) => m_values[key] = value.ToString("R");
-		public static float GetFloat(string key, float defaultValue = 0f) => m_values.TryGetValue(key, out string v) && float.TryParse(v, out float f) ? f : defaultValue;
 		public static void SetString(string key, string value) => m_values[key] = value;
 		public static string GetString(string key, string defaultValue = "") => m_values.TryGetValue(key, out string v) ? v : defaultValue;
 	}
@@ -131,7 +127,6 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0,
 		Escape = 27
 	}
 

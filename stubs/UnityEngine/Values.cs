@@ -25,16 +25,6 @@ namespace UnityEngine
 
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 
-		public Vector3 normalized
-		{
-			get
-			{
-				Vector3 v = this;
-				v.Normalize();
-				return v;
-			}
-		}
-
 		public void Normalize()
 		{
 			float m = magnitude;
@@ -57,7 +47,6 @@ namespace UnityEngine
 		public static Quaternion identity => new Quaternion();
 
 		public static Quaternion Euler(Vector3 euler) => new Quaternion { eulerAngles = euler };
-		public static Quaternion Euler(float x, float y, float z) => Euler(new Vector3(x, y, z));
 	}
 
 	public struct Color
