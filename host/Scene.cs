@@ -52,6 +52,15 @@ static class Scene
 		b.m_nSubIndex = nSub;
 	}
 
+	// One button of index nIndex on each object, its sub-index the object's place.
+	static void OnEach(GameObject[] gos, int nIndex)
+	{
+		for (int i = 0; i < gos.Length; i++)
+		{
+			On(gos[i], nIndex, i);
+		}
+	}
+
 	static void Hide(params GameObject[] gos)
 	{
 		foreach (GameObject go in gos)
@@ -315,10 +324,7 @@ static class Scene
 		}
 		On(option.m_goBtnLogout, 71);
 		Btn(option.m_goLanguage, 42, 0, 1);
-		for (int i = 0; i < shop.m_goBtnBuy.Length; i++)
-		{
-			On(shop.m_goBtnBuy[i], 26, i);
-		}
+		OnEach(shop.m_goBtnBuy, 26);
 		foreach (int n in new[] { 5, 11, 12, 16, 27, 52 })
 		{
 			Btn(upgrade.gameObject, n);
@@ -327,10 +333,7 @@ static class Scene
 		Btn(upgrade.gameObject, 15, 0, 1, 2);
 		Btn(upgrade.gameObject, 73, 0, 1, 2, 3, 4);
 		Btn(upgrade.m_goBoardExDialog, 74);
-		for (int i = 0; i < upgrade.m_goBtnGetCB.Length; i++)
-		{
-			On(upgrade.m_goBtnGetCB[i], 75, i);
-		}
+		OnEach(upgrade.m_goBtnGetCB, 75);
 		On(free.m_goBtnAds, 6);
 		Btn(free.gameObject, 7);
 		Btn(notice.gameObject, 37);
@@ -339,18 +342,12 @@ static class Scene
 		Btn(levelUp.gameObject, 40, 0, 1, 2);
 		Btn(block.gameObject, 44, 0, 1);
 		Btn(block.gameObject, 46);
-		for (int i = 0; i < block.m_goBtnBlockUpgrade.Length; i++)
-		{
-			On(block.m_goBtnBlockUpgrade[i], 45, i);
-		}
+		OnEach(block.m_goBtnBlockUpgrade, 45);
 		Btn(achievements.gameObject, 48, 0, 1, 2, 3, 4, 5, 6, 7);
 		Btn(mode.gameObject, 51, 0, 1, 10);
 		Btn(collect.gameObject, 53, 0, 1);
 		Btn(collect.gameObject, 55);
-		for (int i = 0; i < collect.m_goBtnCharacter.Length; i++)
-		{
-			On(collect.m_goBtnCharacter[i], 54, i);
-		}
+		OnEach(collect.m_goBtnCharacter, 54);
 		On(multiplay.m_goBtnJoin, 58);
 		Btn(multiplay.m_goConnectServer, 60);
 		Btn(multiplay.gameObject, 59);
