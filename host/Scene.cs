@@ -2,6 +2,7 @@
 // components, the cross references of their fields, the buttons of each screen (CCommonBtnManager
 // index and sub-index) and the activity each screen has at launch. The rest of the fields are filled
 // by the engine stand-in's scene-filling step.
+using System;
 using System.Linq;
 using UnityEngine;
 
@@ -20,7 +21,11 @@ static class Scene
 
 	static GameObject F(Component c, string field)
 	{
-		object v = c.GetType().GetField(field).GetValue(c);
+		return Go(c.GetType().GetField(field).GetValue(c));
+	}
+
+	static GameObject Go(object v)
+	{
 		return v is Component comp ? comp.gameObject : (GameObject)v;
 	}
 
@@ -58,6 +63,23 @@ static class Scene
 		for (int i = 0; i < gos.Length; i++)
 		{
 			On(gos[i], nIndex, i);
+		}
+	}
+
+	// After filling: the widgets of `fields` moved inside the panel `panel` of `c` that the code hides
+	// and shows; for arrays, element i inside panel i * panels / widgets.
+	static void Into(Component c, string panel, params string[] fields)
+	{
+		object p = c.GetType().GetField(panel).GetValue(c);
+		Array ps = p as Array ?? new[] { p };
+		foreach (string field in fields)
+		{
+			object w = c.GetType().GetField(field).GetValue(c);
+			Array ws = w as Array ?? new[] { w };
+			for (int i = 0; i < ws.Length; i++)
+			{
+				Go(ws.GetValue(i)).transform.SetParent(Go(ps.GetValue(i * ps.Length / ws.Length)).transform);
+			}
 		}
 	}
 
@@ -270,6 +292,16 @@ static class Scene
 		Put(popup, noticeBG, "m_uiSpritePopupNoticeBG");
 		Put(popup, F(option, "m_goOption"), "m_uiSpriteSoundBtn");
 		EngineHost.Fill();
+		Into(shop, "m_goWebPrize", "m_uiLabelWebPrize");
+		Into(upgrade, "m_goOption", "m_uiLabelOption");
+		Into(upgrade, "m_goBtnGetCB", "m_uiLabelCBCoin");
+		Into(collect, "m_goBtnCharacter", "m_uiSpriteCharacter", "m_uiSpriteCharacterBG");
+		Into(levelUp, "m_goLucky", "m_uiLabelLucky");
+		Into(block, "m_goBlockBonus", "m_uiLabelName", "m_uiLabelExplain", "m_uiLabelBlockValue", "m_goFoodCnt", "m_goBtnBlockUpgrade");
+		Into(block, "m_goBtnBlockUpgrade", "m_uiSpriteBtnBG");
+		Into(multi, "m_goAwardRanking", "m_uiSpriteAwardPlayer", "m_uiLabelAwardName", "m_uiLabelAwardGameScore", "m_uiLabelAwardGameBonusScore", "m_uiLabelAwardPoint", "m_uiLabelAwardCoin");
+		Into(multiplay, "m_goBtnJoin", "m_uiLabelBtnJoin");
+		Into(gpm, "m_goBtnGPGLogin", "m_uiSpriteGameCenter");
 
 		// What the scripts call GetComponent / GetComponentInChildren on.
 		gpm.m_goCutinSpeech.AddComponent<UILabel>();
@@ -350,7 +382,6 @@ static class Scene
 		OnEach(collect.m_goBtnCharacter, 54);
 		On(multiplay.m_goBtnJoin, 58);
 		Btn(multiplay.m_goConnectServer, 60);
-		Btn(multiplay.gameObject, 59);
 		Btn(multiplay.gameObject, 1);
 		Btn(multiplay.m_goLobby, 66);
 		Btn(multiplay.m_goLobby, 61, 0, 1);
@@ -364,6 +395,7 @@ static class Scene
 		Btn(cartoonNotice.m_goBoard, 30);
 		Btn(cartoonNotice.m_goCartoonNotice[0], 31, 0, 1);
 		Btn(cartoonNotice.m_goCartoonNotice[0], 32);
+		Btn(cartoonNotice.m_goCartoonNotice[1], 32);
 		Btn(cartoonNotice.m_goCartoonNotice[1], 33);
 
 		// Activity at launch: the title; the rest hidden until shown.
