@@ -625,6 +625,7 @@ public class CGamePlayManager : MonoBehaviour {
 	
 	IEnumerator BoostOn() {
 		CUserInfo.SetIsBoost(true);
+		CAchievementsInfo.AddAchievementValue (5, 1);
 
 		m_cFXManager.PlayBang(m_goPlayer.transform.localPosition);
 		

@@ -36,7 +36,8 @@ public class CMomManager : MonoBehaviour
 	{
 		// Behind the player, farther with the upgrade
 		transform.localPosition = new Vector3(0.0f, 0.0f, -(10.0f + CUserInfo.GetMomDistanceLv()));
-		m_fSpeed = 3.5f;
+		// Slower in EASY, as the mode popup says
+		m_fSpeed = CUserInfo.GetGameLevel() == (int)CSystemConfig.EGAMELEVEL.EASY ? 3.0f : 3.5f;
 		m_bRun = false;
 		m_bCatch = false;
 	}

@@ -104,9 +104,16 @@ public class CSocialManager : MonoBehaviour {
 
 		Debug.Log ("AuthenticateUser 01");
 
+		// The web-login screen shows while the sign-in waits for its answer
+		CUIWebLoginManager cWebLogin = GameObject.FindGameObjectWithTag ("UIWebLogin").GetComponent<CUIWebLoginManager> ();
+		cWebLogin.WriteMsg (CLanguageManager.GetLanguage ("WebLogin00"));
+		cWebLogin.ShowWebLogin ();
+
 		Social.localUser.Authenticate((bool success) => {
 
 			Debug.Log ("AuthenticateUser 02");
+
+			cWebLogin.HideWebLogin ();
 
 			if (success) {
 

@@ -80,6 +80,7 @@ public class CUIPopupGacha : MonoBehaviour
 		{
 			return;
 		}
+		CAchievementsInfo.AddAchievementValue(7, 1);
 		m_goBtnGacha.SetActive(false);
 		StartCoroutine("AniGetGacha");
 	}

@@ -145,6 +145,7 @@ public class CUIPopupMultiPlayManager : MonoBehaviour {
 		{
 			int nRand = Random.Range(0, 999999);
 			strCharacter = "Player" + nRand.ToString("000000");
+			CUserInfo.SetMultiUserName( strCharacter );
 		}
 		else
 		{

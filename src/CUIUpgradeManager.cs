@@ -216,14 +216,14 @@ public class CUIUpgradeManager : MonoBehaviour
                 if (m_goOption.activeSelf == false)
                 {
                     m_goOption.SetActive(true);
-
-                    string strLang = "option_" + i.ToString("000");
-                    if (i == 2) // Slow Motion
-                        m_uiLabelOption.text = CLanguageManager.GetLanguage(strLang);
-                    else
-                        m_uiLabelOption.text = CLanguageManager.GetLanguage(strLang) + nOption.ToString();
-                    break;
                 }
+
+                string strLang = "option_" + i.ToString("000");
+                if (i == 2) // Slow Motion
+                    m_uiLabelOption.text = CLanguageManager.GetLanguage(strLang);
+                else
+                    m_uiLabelOption.text = CLanguageManager.GetLanguage(strLang) + nOption.ToString();
+                break;
             }
             else
             {
