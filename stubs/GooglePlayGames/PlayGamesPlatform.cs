@@ -1,8 +1,13 @@
 // Stands in for the Google Play Games plugin's GooglePlayGames.PlayGamesPlatform: the social platform
-// that Activate puts behind UnityEngine.Social. Sign-in succeeds; the best score per board and the
-// progress per achievement are kept in memory; a rank is counted from what was reported.
+// that Activate puts behind UnityEngine.Social. Sign-in succeeds, answered a second of game time
+// later; the best score per board and the progress per achievement are kept, as on the servers, in a
+// file beside the prefs file (loaded when the platform is created, written on each report); a rank is
+// counted from what was reported.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using GooglePlayGames.BasicApi;
@@ -20,7 +25,31 @@ namespace GooglePlayGames
 
 		public static PlayGamesPlatform Instance => s_instance ??= new PlayGamesPlatform();
 
-		// The configuration holds no settings here; a new instance starts signed out with nothing kept.
+		private static string SavedFile => PlayerPrefs.FilePath == null ? null : PlayerPrefs.FilePath + ".googleplay";
+
+		// What the servers hold for this player: one line a board ("score") or achievement ("achievement").
+		private PlayGamesPlatform()
+		{
+			if (SavedFile == null || !File.Exists(SavedFile))
+				return;
+			foreach (string[] w in File.ReadAllLines(SavedFile).Select(l => l.Split('\t')).Where(w => w.Length == 3))
+			{
+				if (w[0] == "score")
+					m_scores[w[1]] = long.Parse(w[2], CultureInfo.InvariantCulture);
+				else if (w[0] == "achievement")
+					m_progress[w[1]] = double.Parse(w[2], CultureInfo.InvariantCulture);
+			}
+		}
+
+		private void Save()
+		{
+			if (SavedFile == null)
+				return;
+			File.WriteAllLines(SavedFile, m_scores.Select(e => "score\t" + e.Key + "\t" + e.Value.ToString(CultureInfo.InvariantCulture))
+				.Concat(m_progress.Select(e => "achievement\t" + e.Key + "\t" + e.Value.ToString(CultureInfo.InvariantCulture))));
+		}
+
+		// The configuration holds no settings here; a new instance starts signed out.
 		public static void InitializeInstance(PlayGamesClientConfiguration config)
 		{
 			s_instance = new PlayGamesPlatform();
@@ -50,6 +79,7 @@ namespace GooglePlayGames
 			}
 			if (!m_scores.TryGetValue(board, out long best) || score > best)
 				m_scores[board] = score;
+			Save();
 			Print("score " + score + " reported on " + board + " (best " + m_scores[board] + ")");
 			callback?.Invoke(true);
 		}
@@ -64,6 +94,7 @@ namespace GooglePlayGames
 			}
 			if (!m_progress.TryGetValue(achievementID, out double old) || progress > old)
 				m_progress[achievementID] = progress;
+			Save();
 			Print("achievement " + achievementID + " at " + m_progress[achievementID] + "%");
 			callback?.Invoke(true);
 		}
@@ -101,11 +132,16 @@ namespace GooglePlayGames
 
 		public bool authenticated => m_bAuthenticated;
 
+		// The answer comes a moment later, as a server's does.
 		public void Authenticate(Action<bool> callback)
 		{
-			m_bAuthenticated = true;
-			PlayGamesPlatform.Print("signed in");
-			callback?.Invoke(true);
+			PlayGamesPlatform.Print("signing in");
+			EngineHost.Later(1f, () =>
+			{
+				m_bAuthenticated = true;
+				PlayGamesPlatform.Print("signed in");
+				callback?.Invoke(true);
+			});
 		}
 	}
 

@@ -16,10 +16,9 @@ namespace UnityEngine
 		static readonly List<GameObject> m_roots = new List<GameObject>();
 		static readonly List<Component> m_pendingStart = new List<Component>();
 		static readonly List<Coroutine> m_coroutines = new List<Coroutine>();
+		static readonly List<KeyValuePair<float, Action>> m_later = new List<KeyValuePair<float, Action>>();
 		static bool m_bLoaded;
 		static int m_nFrame;
-
-		public static IEnumerable<GameObject> Roots => m_roots.ToList();
 
 		internal static void AddRoot(GameObject go) => m_roots.Add(go);
 		internal static bool IsRoot(GameObject go) => m_roots.Contains(go);
@@ -236,6 +235,19 @@ namespace UnityEngine
 			Resume(co => !(co.m_wait is WaitForEndOfFrame) && co.m_nYieldFrame < m_nFrame && Time.time >= co.m_fResumeTime);
 			Resume(co => co.m_wait is WaitForEndOfFrame);
 
+			foreach (KeyValuePair<float, Action> answer in m_later.Where(a => Time.time >= a.Key).ToList())
+			{
+				m_later.Remove(answer);
+				try
+				{
+					answer.Value();
+				}
+				catch (Exception e)
+				{
+					Report(e);
+				}
+			}
+
 			Time.time += Time.deltaTime;
 			Input.EndFrame();
 		}
@@ -250,6 +262,12 @@ namespace UnityEngine
 				}
 			}
 			m_coroutines.RemoveAll(co => co.m_bDone);
+		}
+
+		// A stand-in's answer that comes `fSeconds` of game time later, as a server's answer does.
+		internal static void Later(float fSeconds, Action answer)
+		{
+			m_later.Add(new KeyValuePair<float, Action>(Time.time + fSeconds, answer));
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string strMethod)

@@ -38,6 +38,9 @@ namespace UnityEngine
 		static readonly Dictionary<string, string> m_values = new Dictionary<string, string>();
 		static string m_strFile;
 
+		// The prefs file, beside which other stand-ins keep what a server would keep.
+		internal static string FilePath => m_strFile;
+
 		// host: the file that keeps the prefs between launches.
 		public static void UseFile(string path)
 		{
