@@ -59,6 +59,7 @@ public static class HostRun
 		if (bOwn)
 		{
 			File.Delete(file);
+			File.Delete(file + ".googleplay");
 		}
 		if (p.ExitCode != 0 || output.Contains("[Exception]"))
 		{

@@ -20,6 +20,18 @@ public class PopupJobs
 		Assert.Equal("Character Bonus", Last(s[2], "UIUpgrade/m_goBoardExDialog/m_uiLabelDialogTitle"));
 	}
 
+	// 5. The option line follows the page: Captain Joe's lives, none for Tommy, Skater Sid's slow
+	// motion after Dino Dan's lives.
+	[Fact]
+	public void Upgrade_OptionLineFollowsThePage()
+	{
+		string[] s = Shows(Run("tap 4\ntap 11\nshow\ntap 12\nshow\ntap 11\ntap 11\ntap 11\ntap 11\nshow\n"));
+
+		Assert.Equal("Lives + 2", Last(s[0], "UIUpgrade/m_goOption/m_uiLabelOption"));
+		Assert.Null(Last(s[1], "UIUpgrade/m_goOption/m_uiLabelOption"));
+		Assert.Equal("Slow motion", Last(s[2], "UIUpgrade/m_goOption/m_uiLabelOption"));
+	}
+
 	// 5. A locked character is tried after a rewarded video: the run is played with it.
 	[Fact]
 	public void Upgrade_LockedCharacterIsTriedAfterAVideo()
@@ -38,6 +50,7 @@ public class PopupJobs
 
 		Assert.Equal("20", Last(o, "UITop/Coin"));
 		Assert.Contains("[Host] no button 75 0", o);
+		Assert.DoesNotContain("m_uiLabelCBCoin[0]", Shows(o)[0]);
 	}
 
 	// 6. Six products with coins and prices; a purchase answers unpaid and gives nothing.
@@ -50,6 +63,7 @@ public class PopupJobs
 		Assert.Equal(6, Regex.Matches(s[0], @"^label UIShop/m_uiLabelCash\[\d\]: \$\d+\.\d\d$", RegexOptions.Multiline).Count);
 		Assert.Contains("[Store] coin_002 $3.99 not paid", o);
 		Assert.Equal("0", Last(s[1], "UITop/Coin"));
+		Assert.DoesNotContain("m_uiLabelWebPrize", s[0]);
 	}
 
 	// 7. The video pays 20 and starts the wait; each link opens its page and pays 100, in order.
@@ -66,19 +80,21 @@ public class PopupJobs
 		Assert.Equal("220", Last(s[1], "UITop/Coin"));
 	}
 
-	// 8. A draw costs 100 and unlocks a new character.
+	// 8. A draw costs 100, unlocks a new character and counts for the draws' achievement.
 	[Fact]
 	public void Gacha_DrawUnlocksANewCharacter()
 	{
-		string o = Run("tap 27\ntap 28\nwait 4\nshow\n", Title + "Coin\t5000\n");
+		string o = Run("tap 27\ntap 28\nwait 4\nshow\ntap 47\nshow\n", Title + "Coin\t5000\n");
+		string[] s = Shows(o);
 
 		Assert.Contains("[Sound] m_acGachaNew", o);
-		Assert.Equal("4900", Last(o, "UITop/Coin"));
-		Assert.NotNull(Last(o, "UIPopupGacha/m_goTxtNew"));
+		Assert.Equal("4900", Last(s[0], "UITop/Coin"));
+		Assert.NotNull(Last(s[0], "UIPopupGacha/m_goTxtNew"));
+		Assert.Equal("1 / 5", Last(s[1], "UIAchievements/m_uiLabelAchievementData[7]"));
 	}
 
-	// 8. With every character owned a draw is a duplicate: the level-up popup; choosing the coin
-	// bonus pays it back.
+	// 8. With every character owned a draw is a duplicate: the level-up popup, LUCKY only on a
+	// lucky roll; choosing the coin bonus pays it back.
 	[Fact]
 	public void Gacha_DuplicateOpensLevelUpAndPaysTheChosenBonus()
 	{
@@ -87,6 +103,7 @@ public class PopupJobs
 		int nBack = int.Parse(Regex.Match(Last(s[0], "UIPopupLevelUp/m_uiLabelBonus[2]"), @"\d+").Value);
 
 		Assert.Equal("Level Up!", Last(s[0], "UIPopupLevelUp/m_uiLabelTitle"));
+		Assert.Equal(nBack == 30, Last(s[0], "UIPopupLevelUp/m_goLucky[2]/m_uiLabelLucky[2]") == null);
 		Assert.Equal(4900 + nBack, LastInt(s[1], "UITop/Coin"));
 		Assert.DoesNotContain("UIPopupLevelUp", s[1]);
 	}
@@ -97,8 +114,8 @@ public class PopupJobs
 	{
 		string[] s = Shows(Run("tap 43\nshow\ntap 45 0\nshow\n", Title + "BlockCnt00\t3\nBlockCnt01\t3\nBlockCnt02\t3\n"));
 
-		Assert.Equal("0 -> 1", Last(s[0], "UIBlock/m_uiLabelBlockValue[0]"));
-		Assert.Equal("1 -> 2", Last(s[1], "UIBlock/m_uiLabelBlockValue[0]"));
+		Assert.Equal("0 -> 1", Last(s[0], "UIBlock/m_goBlockBonus[0]/m_uiLabelBlockValue[0]"));
+		Assert.Equal("1 -> 2", Last(s[1], "UIBlock/m_goBlockBonus[0]/m_uiLabelBlockValue[0]"));
 		Assert.Equal("2", Last(s[1], "UIBlock/m_uiLabelCount[0]"));
 	}
 
@@ -111,25 +128,27 @@ public class PopupJobs
 		Assert.Equal("100", Last(o, "UICommonInGame/m_uiLabelScore"));
 	}
 
-	// 10. A finished achievement shows the title bubble; claiming it pays blocks and moves on.
+	// 10. The tenth boost finishes its achievement: the title bubble shows; the claim pays blocks.
 	[Fact]
-	public void Achievements_ClaimPaysBlocks()
+	public void Achievements_BoostsCountAndTheClaimPaysBlocks()
 	{
-		string[] s = Shows(Run("show\ntap 47\ntap 48 6\nshow\ntap 43\nshow\n", Title + "AchievementValue006\t600\n"));
+		string[] s = Shows(Run("tap 10\npress\nwait 8\nrelease\nwait 20\ntap 13\nshow\ntap 47\nshow\ntap 48 5\nshow\ntap 43\nshow\n", Title + "AchievementValue005\t9\n"));
 
 		Assert.NotNull(Last(s[0], "UIMain/m_goAchievementBubbleTip"));
-		Assert.Equal("100 / 2000", Last(s[1], "UIAchievements/m_uiLabelAchievementData[6]"));
-		Assert.Null(Last(s[1], "UIMain/m_goAchievementBubbleTip"));
-		Assert.Equal("3", Last(s[2], "UIBlock/m_uiLabelCount[6]"));
+		Assert.Equal("10 / 10", Last(s[1], "UIAchievements/m_uiLabelAchievementData[5]"));
+		Assert.Null(Last(s[2], "UIMain/m_goAchievementBubbleTip"));
+		Assert.NotEqual("0", Last(s[3], "UIBlock/m_uiLabelCount[5]"));
 	}
 
-	// 11. The collector counts the owned characters; picking one shows it in the upgrade popup.
+	// 11. The collector counts the owned characters; the last page shows only its 6; picking one
+	// shows it in the upgrade popup.
 	[Fact]
 	public void Collector_PickShowsTheCharacter()
 	{
-		string[] s = Shows(Run("tap 4\ntap 52\nshow\ntap 54 3\nshow\n", Title + "CharacterLock0003\t0\n"));
+		string[] s = Shows(Run("tap 4\ntap 52\ntap 53 1\ntap 53 1\nshow\ntap 53 0\ntap 53 0\ntap 54 3\nshow\n", Title + "CharacterLock0003\t0\n"));
 
 		Assert.Equal("2 / 24", Last(s[0], "UIPopupCollect/m_uiLabelProgress"));
+		Assert.Equal(6, s[0].Split('\n').Count(l => l.Contains("/m_uiSpriteCharacter[")));
 		Assert.Equal("icon_player_0003", Last(s[1], "UIUpgrade/m_uiSpriteImage"));
 		Assert.DoesNotContain("UIPopupCollect", s[1]);
 	}

@@ -76,36 +76,46 @@ public class RunJobs
 		Assert.DoesNotContain("UIPopupCartoonNotice", s[2]);
 	}
 
-	// 13. Sign in (25); after a run the ranks (24) show rank 1, up 4 from the saved rank 5; the
-	// leaderboard (8) holds the score.
+	// 13. Sign in (25); after the tenth run the ranks (24) show rank 1, up 4 from the saved 5; the
+	// leaderboard (8) holds the score. The next launch shows it again, no arrow, and the achievement.
 	[Fact]
 	public void GooglePlay_SignInRanksAndLeaderboard()
 	{
-		string o = Run("tap 25\n" + OneRun + "tap 13\nwait 2\ntap 24\nwait 2\nshow\ntap 8\n", Title + "Rank\t5\n");
+		string file = NewPrefs();
+		string o = Run("tap 25\nwait 1.5\n" + OneRun + "tap 13\nwait 2\ntap 24\nwait 2\nshow\ntap 8\n", Title + "Rank\t5\nTotalPlayCnt\t9\n", file);
+		string again = Run("wait 1.5\nshow\ntap 8\ntap 9\n", null, file);
 		string s = Shows(o)[0];
+		string a = Shows(again)[0];
 
-		Assert.Contains("[GooglePlay] signed in", o);
 		Assert.Equal("1", Last(s, "UIMain/m_goRankBoard/m_uiLabelRank[0]"));
 		Assert.Equal("4", Last(s, "UIMain/m_goRankBoard/m_uiLabelRank[1]"));
 		Assert.Matches(@"\[GooglePlay\]   LEADERBOARD_ID_1: [1-9]", o);
+		Assert.Equal("1", Last(a, "UIMain/m_goRankBoard/m_uiLabelRank[0]"));
+		Assert.DoesNotContain("m_uiSpriteUpDown", a);
+		Assert.Matches(@"\[GooglePlay\]   LEADERBOARD_ID_1: [1-9]", again);
+		Assert.Contains("[GooglePlay]   ACHIEVEMENT_ID_4: 100%", again);
 	}
 
-	// 16. Name (too short -> notice), connect to the lobby, chat, quick match to a room, start
-	// alone: a 60-second race, the awards, back to the room; leave, log out.
+	// 16. No leave (59) before a room; short name -> notice, the offered one kept; lobby chat, quick
+	// match, room chat, start alone: the race, the awards, the room again; leave, log out, rename.
 	[Fact]
 	public void Multiplay_LobbyRoomRaceAwards()
 	{
-		string o = Run("tap 57\ntap 60\ntype ab\ntap 37\ntap 60\ntype Runner\ntap 58\nwait 1\ntap 66\ntype hi\nshow\ntap 67\nwait 1\nshow\n"
-			+ "tap 65\nwait 5\npress\nwait 5\nrelease\nshow\nwait 55\nshow\nwait 10\nshow\ntap 59\nwait 1\ntap 1\nwait 1\nshow\n");
+		string o = Run("tap 57\ntap 59\ntap 60\ntype ab\ntap 37\ntap 58\nwait 1\ntap 66\ntype hi\nshow\ntap 67\nwait 1\ntap 68\ntype hey\nshow\n"
+			+ "tap 65\nwait 5\npress\nwait 5\nrelease\nshow\nwait 55\nshow\nwait 10\nshow\ntap 59\nwait 1\ntap 1\nwait 1\ntap 60\ntype Runner\nshow\n");
 		string[] s = Shows(o);
+		string strName = Last(s[1], "UIPopupMultiRoom/m_uiName");
 
+		Assert.Contains("> tap 59\n[Host] no button 59 0", o);
 		Assert.Contains("Show Notice : Please use 4 to 16 letters.", o);
 		Assert.Equal("hi", Last(s[0], "UIPopupMultiplay/m_goLobby/m_uiGridChat/Chat0(Clone)/m_uiLabelMsg"));
-		Assert.Equal("Runner", Last(s[1], "UIPopupMultiRoom/m_uiName"));
+		Assert.Contains("/m_uiLabelMsg: " + strName + ":hey\n", s[1]);
 		Assert.Equal("1st", Last(s[2], "UIInGameMulti/m_goMiniMap/m_uiLabelRank"));
 		Assert.NotNull(Last(s[2], "UICommonInGame/m_goTimeBar/m_uiLabelTime"));
-		Assert.Equal("Runner", Last(s[3], "UIInGameMulti/m_goAward/m_uiLabelAwardName[0]"));
-		Assert.Equal("Runner", Last(s[4], "UIPopupMultiRoom/m_uiName"));
-		Assert.Equal("Connect", Last(s[5], "UIPopupMultiplay/m_goConnectServer/m_uiLabelBtnJoin"));
+		Assert.Equal(strName, Last(s[3], "UIInGameMulti/m_goAward/m_goAwardRanking[0]/m_uiLabelAwardName[0]"));
+		Assert.DoesNotContain("m_uiLabelAwardName[1]", s[3]);
+		Assert.Equal(strName, Last(s[4], "UIPopupMultiRoom/m_uiName"));
+		Assert.Equal("Connect", Last(s[5], "UIPopupMultiplay/m_goConnectServer/m_goBtnJoin/m_uiLabelBtnJoin"));
+		Assert.Equal("Runner", Last(s[5], "UIPopupMultiplay/m_goConnectServer/m_uiLabelName"));
 	}
 }

@@ -22,38 +22,54 @@ public class TitleJobs
 		Assert.Equal("EASY", Last(Shows(second)[0], "UIMain/m_uiLabelGameLevel"));
 	}
 
-	// 1. Signed in before: the launch signs in to Google Play again and loads the ranks.
+	// 1. Signed in before: the launch shows the loading tip while Google Play answers, then the ranks.
 	[Fact]
 	public void Launch_SignsInWhenItWasOnBefore()
 	{
-		string o = Run("show\n", Title + "GamePlayLogin\t1\n");
+		string[] s = Shows(Run("show\nwait 1.5\nshow\n", Title + "GamePlayLogin\t1\n"));
 
-		Assert.Contains("[GooglePlay] signed in", o.Split("> show")[0]);
-		Assert.Equal("0", Last(o, "UIMain/m_goRankBoard/m_uiLabelRank[0]"));
-		Assert.Equal(string.Empty, Last(o, "UIMain/m_uiLabelRankingTip"));
+		Assert.Equal("Mom is putting on her shoes...", Last(s[0], "UIMain/m_uiLabelRankingTip"));
+		Assert.Equal("0", Last(s[1], "UIMain/m_goRankBoard/m_uiLabelRank[0]"));
 	}
 
-	// 4. The mode popup and the chosen mode's title.
+	// 18. The web-login screen shows its message and growing dots until the sign-in's answer.
 	[Fact]
-	public void Mode_ChoosingArcadeShowsItsTitle()
+	public void WebLogin_ShownWhileTheSignInWaits()
 	{
-		string[] s = Shows(Run("tap 18\nshow\ntap 51 10\nshow\n"));
+		string[] s = Shows(Run("tap 25\nshow\nwait 0.5\nshow\nwait 1\nshow\n"));
+
+		Assert.Equal("Signing in to Google Play", Last(s[0], "UIWebLogin/m_uiLabelMsg"));
+		Assert.Equal(".", Last(s[0], "UIWebLogin/m_uiLabelLoading"));
+		Assert.Equal("..", Last(s[1], "UIWebLogin/m_uiLabelLoading"));
+		Assert.DoesNotContain("UIWebLogin", s[2]);
+	}
+
+	// 4. Arcade chosen in the mode popup (51 10): its title, its own best (not the easy one), a fixed
+	// speed (a speed upgrade changes nothing) and no extra lives.
+	[Fact]
+	public void Mode_ArcadeHasItsTitleOwnBestFixedSpeedAndNoLives()
+	{
+		const string Script = "tap 18\nshow\ntap 51 10\nshow\ntap 10\npress\nwait 1\nshow\nwait 2\nrelease\nwait 20\nshow\n";
+		string[] s = Shows(Run(Script, Title + "BestScoreEasy\t9999\nCharacterSpeedLv0000\t10\nCharacterOption0000_003\t2\n"));
+		int nScore = LastInt(s[3], "UIGameOver/m_goScores/m_uiScore");
 
 		Assert.Equal("ARCADE", Last(s[0], "UIPopupMode/m_uiLabelArcadeTitle"));
 		Assert.Equal("ARCADE", Last(s[1], "UIMain/m_uiLabelGameLevel"));
-		Assert.Null(Last(s[1], "UIPopupMode/m_uiLabelArcadeTitle"));
+		Assert.Equal("0", Last(s[2], "UICommonInGame/m_uiLabelBest"));
+		Assert.Null(Last(s[2], "UIInGame/m_goLife[1]"));
+		Assert.InRange(nScore, 1, 9998);
+		Assert.Equal(nScore, LastInt(s[3], "UIGameOver/m_goScores/m_uiBest"));
+		Assert.Equal(LastInt(Shows(Run(Script))[3], "UIGameOver/m_goScores/m_uiScore"), nScore);
 	}
 
-	// 4. Each mode keeps its own best: an arcade run neither shows nor beats the easy best.
+	// 4. The mom runs slower in EASY than in NORMAL: the same run leaves her farther behind.
 	[Fact]
-	public void Mode_BestIsKeptPerMode()
+	public void Mode_MomIsSlowerInEasy()
 	{
-		string[] s = Shows(Run("tap 10\nshow\npress\nwait 3\nrelease\nwait 20\nshow\n", Title + "GameLevel\t10\nBestScoreEasy\t9999\n"));
+		double[] fMeters = new[] { "0", "1" }.Select(l => double.Parse(Last(Run("tap 10\npress\nwait 3\nrelease\nwait 3\nshow\n", Title + "GameLevel\t" + l + "\n"),
+			"UICommonInGame/m_goMomDistance/m_uiLabelDistance").TrimEnd('m'), System.Globalization.CultureInfo.InvariantCulture)).ToArray();
 
-		Assert.Equal("0", Last(s[0], "UICommonInGame/m_uiLabelBest"));
-		int nScore = LastInt(s[1], "UIGameOver/m_goScores/m_uiScore");
-		Assert.InRange(nScore, 1, 9998);
-		Assert.Equal(nScore, LastInt(s[1], "UIGameOver/m_goScores/m_uiBest"));
+		Assert.True(fMeters[0] > fMeters[1] + 1, string.Join(" ", fMeters));
 	}
 
 	// 12. Sound, voice and quality switch and are kept; a new language is saved and quits; the next
@@ -73,14 +89,17 @@ public class TitleJobs
 		Assert.Contains("[Sound] m_acVoice[0]", third);
 	}
 
-	// 14. The cartoon (39) plays from the title; pause (35) freezes the run, play (36) goes on.
-	// The extra buttons (56) have nothing the screen shows, so only their tap is checked.
+	// 14. The extra buttons (56) show and hide; the cartoon (39) plays from the title; pause (35)
+	// freezes the run, play (36) goes on.
 	[Fact]
 	public void Pause_FreezesTheRunAndPlayGoesOn()
 	{
-		string o = Run("tap 56\ntap 39\nwait 25\ntap 10\npress\nwait 1\nrelease\ntap 35\nshow\nwait 10\nshow\ntap 36\nwait 2\nshow\n");
-		string[] s = Shows(o);
+		string o = Run("tap 56\nshow\ntap 56\nshow\ntap 39\nwait 25\ntap 10\npress\nwait 1\nrelease\ntap 35\nshow\nwait 10\nshow\ntap 36\nwait 2\nshow\n");
+		string[] e = Shows(o);
+		string[] s = e.Skip(2).ToArray();
 
+		Assert.NotNull(Last(e[0], "UIMain/m_goBtnExtra[2]"));
+		Assert.DoesNotContain("m_goBtnExtra", e[1]);
 		Assert.DoesNotContain("[Host] no button", o);
 		Assert.Contains("[Sound] m_acVoice[5]", o);
 		Assert.Equal(Last(s[0], "UICommonInGame/m_goMomDistance/m_uiLabelDistance"), Last(s[1], "UICommonInGame/m_goMomDistance/m_uiLabelDistance"));
@@ -89,26 +108,20 @@ public class TitleJobs
 		Assert.NotNull(Last(s[2], "UIInGame/m_goBtnPause/m_goPause"));
 	}
 
-	// 15. Back on the title shows the quit notice, again hides it; with a popup open it closes it.
+	// 15. Back on the title shows the quit notice (its More Games opens the store), again hides it;
+	// it closes an open popup (achievements), not the multiplay one.
 	[Fact]
 	public void Back_TogglesTheQuitNoticeAndClosesAPopup()
 	{
-		string[] s = Shows(Run("back\nshow\nback\nshow\ntap 0\nback\nshow\n"));
+		string o = Run("back\nshow\ntap 32\nback\nshow\ntap 47\nback\nshow\ntap 57\nback\nshow\n");
+		string[] s = Shows(o);
 
 		Assert.Equal("Do you want to quit?", Last(s[0], "UIPopupCartoonNotice/m_goBoard/m_goCartoonNotice[1]/m_uiLabelQuit[2]"));
+		Assert.Contains("[OpenURL] ", o.Split("> tap 32")[1].Split("> back")[0]);
 		Assert.DoesNotContain("UIPopupCartoonNotice", s[1]);
-		Assert.DoesNotContain("UIPopupOption", s[2]);
-		Assert.DoesNotContain("UIPopupCartoonNotice", s[2]);
-	}
-
-	// 15. Back leaves the multiplay popup open (it is one of those back may not close).
-	[Fact]
-	public void Back_LeavesTheMultiplayPopupOpen()
-	{
-		string[] s = Shows(Run("tap 57\nback\nshow\n"));
-
-		Assert.Equal("Connect", Last(s[0], "UIPopupMultiplay/m_goConnectServer/m_uiLabelBtnJoin"));
-		Assert.DoesNotContain("UIPopupCartoonNotice", s[0]);
+		Assert.DoesNotContain("UIAchievements", s[2]);
+		Assert.DoesNotContain("UIPopupCartoonNotice", s[2] + s[3]);
+		Assert.Equal("Connect", Last(s[3], "UIPopupMultiplay/m_goConnectServer/m_goBtnJoin/m_uiLabelBtnJoin"));
 	}
 
 	// 17. Coins, the mode, an upgrade and the mode's best survive a restart.

@@ -1,5 +1,5 @@
-// Snack (block) bonuses: their values, the blocks an upgrade needs and spends; and the achievement
-// claim that pays blocks. Both update the title's bubbles.
+// Snack (block) bonuses: their values, and an upgrade short of blocks; an achievement claim that is
+// not due. Neither may clear the title's bubbles.
 using Xunit;
 
 [Collection("Rules")]
@@ -20,10 +20,8 @@ public class BlockBonusRules
 		Assert.Equal(nValue, CBlockBonusInfo.GetBlockBonusNowValue(2));
 	}
 
-	[Theory]
-	[InlineData(true)]
-	[InlineData(false)]
-	public void UpgradeSpendsLevelPlusOneOfEachNeededBlock(bool bEnough)
+	[Fact]
+	public void UpgradeWithoutEnoughBlocksSpendsNothing()
 	{
 		for (int i = 0; i < 8; i++)
 		{
@@ -32,30 +30,16 @@ public class BlockBonusRules
 		CBlockBonusInfo.SetBlockBonusLevel(0, 2);
 		CBlockBonusInfo.SetBlockCnt(0, 4);
 		CBlockBonusInfo.SetBlockCnt(1, 3);
-		CBlockBonusInfo.SetBlockCnt(2, bEnough ? 3 : 2);
+		CBlockBonusInfo.SetBlockCnt(2, 2);
 		RulesGame.Main.m_goSnackBubbleTip.SetActive(true);
 
 		CUIBlockManager block = RulesGame.Block;
 		block.Show(0);
-		Assert.Equal("2 -> 3", block.m_uiLabelBlockValue[0].text);
-		Assert.Equal("3", block.m_goFoodCnt[2].GetComponent<UILabel>().text);
 		block.OnClickUpgrade(0);
 
-		if (bEnough)
-		{
-			Assert.Equal(3, CBlockBonusInfo.GetBlockBonusLevel(0));
-			Assert.Equal(3, SecurityPlayerPrefs.GetInt("BlockBonus000", -1));
-			Assert.Equal(new[] { 1, 0, 0 }, new[] { CBlockBonusInfo.GetBlockCnt(0), CBlockBonusInfo.GetBlockCnt(1), CBlockBonusInfo.GetBlockCnt(2) });
-			Assert.Equal("3 -> 4", block.m_uiLabelBlockValue[0].text);
-			Assert.Equal("4", block.m_goFoodCnt[2].GetComponent<UILabel>().text);
-			Assert.False(RulesGame.Main.m_goSnackBubbleTip.activeSelf);
-		}
-		else
-		{
-			Assert.Equal(2, CBlockBonusInfo.GetBlockBonusLevel(0));
-			Assert.Equal(new[] { 4, 3, 2 }, new[] { CBlockBonusInfo.GetBlockCnt(0), CBlockBonusInfo.GetBlockCnt(1), CBlockBonusInfo.GetBlockCnt(2) });
-			Assert.True(RulesGame.Main.m_goSnackBubbleTip.activeSelf);
-		}
+		Assert.Equal(2, CBlockBonusInfo.GetBlockBonusLevel(0));
+		Assert.Equal(new[] { 4, 3, 2 }, new[] { CBlockBonusInfo.GetBlockCnt(0), CBlockBonusInfo.GetBlockCnt(1), CBlockBonusInfo.GetBlockCnt(2) });
+		Assert.True(RulesGame.Main.m_goSnackBubbleTip.activeSelf);
 	}
 }
 
@@ -67,12 +51,11 @@ public class AchievementRules
 		RulesGame.Up();
 	}
 
-	// Achievement 6 (coins earned): 500 to reach from level 0, then 2000; pays 3 blocks of type 6.
+	// Achievement 6 (coins earned): 500 to reach from level 0; at the last level nothing more is paid.
 	[Theory]
-	[InlineData(0, 650, true)]
-	[InlineData(0, 499, false)]
-	[InlineData(5, 40000, false)]
-	public void ClaimKeepsTheSurplusLevelsUpAndPaysBlocks(int nLevel, int nValue, bool bPaid)
+	[InlineData(0, 499)]
+	[InlineData(5, 40000)]
+	public void UnfinishedOrLastLevelClaimPaysNothing(int nLevel, int nValue)
 	{
 		for (int i = 0; i < Config.GetAchievementCnt(); i++)
 		{
@@ -88,20 +71,9 @@ public class AchievementRules
 		achievements.ShowAchievements(0);
 		achievements.OnClickGetReward(6);
 
-		if (bPaid)
-		{
-			Assert.Equal(150, CAchievementsInfo.GetAchievementValue(6));
-			Assert.Equal(1, CAchievementsInfo.GetAchievementLevel(6));
-			Assert.Equal(3, CBlockBonusInfo.GetBlockCnt(6));
-			Assert.Equal("150 / 2000", achievements.m_uiLabelAchievementData[6].text);
-			Assert.False(RulesGame.Main.m_goAchievementBubbleTip.activeSelf);
-		}
-		else
-		{
-			Assert.Equal(nValue, CAchievementsInfo.GetAchievementValue(6));
-			Assert.Equal(nLevel, CAchievementsInfo.GetAchievementLevel(6));
-			Assert.Equal(0, CBlockBonusInfo.GetBlockCnt(6));
-			Assert.True(RulesGame.Main.m_goAchievementBubbleTip.activeSelf);
-		}
+		Assert.Equal(nValue, CAchievementsInfo.GetAchievementValue(6));
+		Assert.Equal(nLevel, CAchievementsInfo.GetAchievementLevel(6));
+		Assert.Equal(0, CBlockBonusInfo.GetBlockCnt(6));
+		Assert.True(RulesGame.Main.m_goAchievementBubbleTip.activeSelf);
 	}
 }

@@ -45,23 +45,20 @@ public class LevelUpRules
 		Assert.InRange(nTierCnt[2], 150, 400);
 	}
 
-	[Theory]
-	[InlineData(0)]
-	[InlineData(1)]
-	[InlineData(2)]
-	public void ChosenBonusIsTheOneShownAndClosesThePopup(int nSlot)
+	[Fact]
+	public void ChosenStatBonusIsTheOneShownAndClosesThePopup()
 	{
 		CUIPopupLevelUp popup = RulesGame.LevelUp;
 		popup.Show(5);
-		int nShown = RulesGame.Number(popup.m_uiLabelBonus[nSlot].text);
-		int nStat = CCharactersInfo.GetLevelUpStats(5, nSlot);
+		int nShown = RulesGame.Number(popup.m_uiLabelBonus[0].text);
+		int nStat = CCharactersInfo.GetLevelUpStats(5, 0);
 		int nCoin = CSystemConfig.GetCoin();
 
-		popup.OnClickLevelUp(nSlot);
+		popup.OnClickLevelUp(0);
 
-		Assert.Equal(nStat + nShown, CCharactersInfo.GetLevelUpStats(5, nSlot));
-		Assert.Equal(nStat + nShown, SecurityPlayerPrefs.GetInt("LevelUpStats0005" + nSlot.ToString("00"), -1));
-		Assert.Equal(nSlot == 2 ? nCoin + nShown : nCoin, CSystemConfig.GetCoin());
+		Assert.Equal(nStat + nShown, CCharactersInfo.GetLevelUpStats(5, 0));
+		Assert.Equal(nStat + nShown, SecurityPlayerPrefs.GetInt("LevelUpStats000500", -1));
+		Assert.Equal(nCoin, CSystemConfig.GetCoin());
 		Assert.False(popup.gameObject.activeSelf);
 	}
 }

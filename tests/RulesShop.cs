@@ -1,4 +1,4 @@
-// A shop purchase: the store answers unpaid (no coins); set paid here alone, it pays the product's coins.
+// A shop purchase the store answers paid (set here alone) pays the product's coins.
 using UnityEngine.Purchasing;
 using Xunit;
 
@@ -10,15 +10,13 @@ public class ShopRules
 		RulesGame.Up();
 	}
 
-	[Theory]
-	[InlineData(false, 0, 0)]
-	[InlineData(true, 1500, 1)]
-	public void PurchasePaysTheProductsCoinsOnlyWhenPaid(bool bPaid, int nCoin, int nBought)
+	[Fact]
+	public void PaidPurchasePaysTheProductsCoins()
 	{
 		CUIShopManager shop = RulesGame.Shop;
 		int nOld = CSystemConfig.GetCoin();
 		int nOldBought = CSystemConfig.GetBuyCoinCnt(2);
-		Store.PaymentAnswer = id => bPaid;
+		Store.PaymentAnswer = id => true;
 		try
 		{
 			shop.Show();
@@ -29,7 +27,7 @@ public class ShopRules
 			Store.PaymentAnswer = id => false;
 		}
 
-		Assert.Equal(nOld + nCoin, CSystemConfig.GetCoin());
-		Assert.Equal(nOldBought + nBought, CSystemConfig.GetBuyCoinCnt(2));
+		Assert.Equal(nOld + 1500, CSystemConfig.GetCoin());
+		Assert.Equal(nOldBought + 1, CSystemConfig.GetBuyCoinCnt(2));
 	}
 }

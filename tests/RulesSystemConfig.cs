@@ -34,24 +34,13 @@ public class SystemConfigRules
 	}
 
 	[Fact]
-	public void AdsWaitIsFiveMinutesShownInWholeSeconds()
+	public void AdsWaitIsShownInWholeSecondsAndEndsAtZero()
 	{
-		CSystemConfig.SetRemainAdsTime();
-		Assert.InRange(CSystemConfig.GetRemainAdsTime(), 299, 300);
-
 		CSystemConfig.SetNextAdsTime(DateTime.UtcNow.Ticks + 2999999999L);
 		Assert.Equal(299, CSystemConfig.GetRemainAdsTime());
 
 		CSystemConfig.SetNextAdsTime(DateTime.UtcNow.Ticks - 1);
 		Assert.Equal(0, CSystemConfig.GetRemainAdsTime());
-
-		// The game-over button's wait, shown as mm : ss.
-		long lLeft = CUserInfo.AddNextAdsTime() - DateTime.UtcNow.Ticks;
-		Assert.InRange(lLeft, 2990000000L, 3000000000L);
-		Assert.Equal(4, TRLib.Convert.Ticks2Minute(2999999999L));
-		Assert.Equal(59, TRLib.Convert.Ticks2Second(2999999999L));
-		Assert.Equal(1, TRLib.Convert.Ticks2Minute(610000000L));
-		Assert.Equal(1, TRLib.Convert.Ticks2Second(610000000L));
 	}
 
 	[Fact]

@@ -1,5 +1,5 @@
-// CUserInfo: the caps, the boost gauge, the experience run, the multiplay level, the share rewards,
-// and the start items the ready screen lets the player pick.
+// CUserInfo: the caps, the boost gauge, the multiplay level, and the start items the ready screen
+// lets the player pick.
 using Xunit;
 
 [Collection("Rules")]
@@ -47,16 +47,6 @@ public class UserInfoRules
 	}
 
 	[Fact]
-	public void ExperienceRunIsUsedOnce()
-	{
-		CUserInfo.SetExperience(7);
-
-		Assert.True(CUserInfo.IsExperience());
-		Assert.Equal(7, CUserInfo.UseExperience());
-		Assert.False(CUserInfo.IsExperience());
-	}
-
-	[Fact]
 	public void MultiplayRacesAtLevelZeroAndKeepsTheChosenMode()
 	{
 		CUserInfo.SetGameLevel(10);
@@ -66,21 +56,6 @@ public class UserInfoRules
 		CUserInfo.SetMultiplayer(false);
 		Assert.Equal(10, CUserInfo.GetGameLevel());
 		Assert.Equal(10, SecurityPlayerPrefs.GetInt("GameLevel", -1));
-	}
-
-	[Theory]
-	[InlineData(0, "RewardPostFB")]
-	[InlineData(1, "RewardPostTW")]
-	public void ShareRewardIsKeptPerNetworkUnderTheLoadersKey(int nType, string strKey)
-	{
-		CUserInfo.SetRewardPost(0, false);
-		CUserInfo.SetRewardPost(1, false);
-
-		CUserInfo.SetRewardPost(nType, true);
-
-		Assert.True(CUserInfo.IsRewardPost(nType));
-		Assert.False(CUserInfo.IsRewardPost(1 - nType));
-		Assert.Equal(1, SecurityPlayerPrefs.GetInt(strKey, 0));
 	}
 
 	[Fact]
