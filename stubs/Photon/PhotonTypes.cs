@@ -15,7 +15,6 @@ namespace ExitGames.Client.Photon
 				TryGetValue(key, out value);
 				return value;
 			}
-			set { base[key] = value; }
 		}
 	}
 }

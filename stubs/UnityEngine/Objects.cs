@@ -50,10 +50,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public Transform transform { get; }
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name) : this(name, true)
 		{
 		}
@@ -75,7 +71,6 @@ namespace UnityEngine
 			m_components.Add(c);
 		}
 
-		public GameObject gameObject => this;
 		public bool activeSelf => m_bActive;
 		public bool activeInHierarchy => m_bActive && !m_bDestroyed && (transform.parent == null ? EngineHost.IsRoot(this) : transform.parent.gameObject.activeInHierarchy);
 
@@ -164,13 +159,9 @@ namespace UnityEngine
 
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
-		public new string name { get => gameObject.name; set => gameObject.name = value; }
-		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-		public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
 		public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
 
 		internal Component CloneRaw()
@@ -209,11 +200,6 @@ namespace UnityEngine
 		{
 			EngineHost.StopCoroutines(this, methodName);
 		}
-
-		public void StopAllCoroutines()
-		{
-			EngineHost.StopCoroutines(this, null);
-		}
 	}
 
 	public class Transform : Component
@@ -227,18 +213,7 @@ namespace UnityEngine
 
 		public Vector3 position => m_parent == null ? localPosition : m_parent.position + localPosition;
 
-		public Transform parent
-		{
-			get => m_parent;
-			set => SetParent(value);
-		}
-
-		public int childCount => m_children.Count;
-
-		public Transform GetChild(int index)
-		{
-			return m_children[index];
-		}
+		public Transform parent => m_parent;
 
 		public void SetParent(Transform newParent)
 		{
