@@ -406,7 +406,7 @@ public class CGamePlayManager : MonoBehaviour {
 					}
 						
 					if (CUserInfo.GetGameLevel () == 0 || CUserInfo.GetGameLevel () == 1) {
-						if (m_fAcceleration < fDeltaTime * m_fMaxSpeed) {
+						if (m_fAcceleration < m_fMaxSpeed) {
 							m_fAcceleration += fDeltaTime * m_fGoSpeed;
 						} else {
 							m_fAcceleration = m_fMaxSpeed;
@@ -867,6 +867,7 @@ public class CGamePlayManager : MonoBehaviour {
 				GameObject.FindGameObjectWithTag("UICommonInGame").GetComponent<CUICommonInGameManager>().Respawn();
 
 				GameObject.FindGameObjectWithTag ("Network").GetComponent<CNetworkManager> ().PlayerDead (m_nDistance);
+				m_bIsFootStepProcess = false;
 				StopCoroutine ("FootStepProcess");
 				return;
 			} else {

@@ -110,7 +110,7 @@ public class CUIInGameManager : MonoBehaviour
 	{
 		for ( int i = 0; i < m_goLife.Length; i++ )
 		{
-			if ( i <= nLife )
+			if ( i < nLife )
 			{
 				if ( !m_goLife[i].activeSelf )
 				{

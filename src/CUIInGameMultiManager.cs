@@ -530,7 +530,7 @@ public class CUIInGameMultiManager : MonoBehaviour
 
 				if(m_mpiData[i].nGameState == CSystemConfig.GAME_STATE_CHANGE.GO)
 				{
-					if (m_mpiData[i].fGameAcceleration < fDeltaTime * m_mpiData[i].fGameMaxSpeed)
+					if (m_mpiData[i].fGameAcceleration < m_mpiData[i].fGameMaxSpeed)
 					{
 						m_mpiData[i].fGameAcceleration += fDeltaTime * m_mpiData[i].fGameGoSpeed;
 					}

@@ -8,18 +8,20 @@ public class RunJobs
 {
 	const string OneRun = "tap 10\npress\nwait 3\nrelease\nwait 20\n";
 
-	// 2. The ready screen shows today's character; the kid runs, stops, the mom catches up: the
-	// score is the best and goes to the leaderboard.
+	// 2. The ready screen shows today's character; the kid speeds up, runs, stops, the mom catches
+	// up: the score is the best and goes to the leaderboard.
 	[Fact]
 	public void Run_CaughtByTheMomEndsOnTheGameOverScreen()
 	{
-		string o = Run("tap 10\nshow\npress\nwait 3\nrelease\nwait 20\nshow\n", Title + "TotalPlayCnt\t3\n");
+		string o = Run("tap 10\nshow\npress\nwait 0.5\nshow\nwait 2\nshow\nwait 0.5\nshow\nrelease\nwait 20\nshow\n", Title + "TotalPlayCnt\t3\n");
 		string[] s = Shows(o);
-		int nScore = LastInt(s[1], "UIGameOver/m_goScores/m_uiScore");
+		int nScore = LastInt(s[4], "UIGameOver/m_goScores/m_uiScore");
+		int nFirstHalfSecond = LastInt(s[1], "UICommonInGame/m_uiLabelScore");
 
 		Assert.NotEmpty(Last(s[0], "UIReady/m_goTodayCharacter/m_uiLabelTodayCharacterName"));
+		Assert.True(LastInt(s[3], "UICommonInGame/m_uiLabelScore") - LastInt(s[2], "UICommonInGame/m_uiLabelScore") > 2 * nFirstHalfSecond, string.Concat(s));
 		Assert.Contains("[Sound] m_acGameOverByMom", o);
-		Assert.True(nScore > 0 && nScore == LastInt(s[1], "UIGameOver/m_goScores/m_uiBest"), s[1]);
+		Assert.True(nScore > 0 && nScore == LastInt(s[4], "UIGameOver/m_goScores/m_uiBest"), s[4]);
 		Assert.Contains("[GooglePlay] score " + nScore + " on LEADERBOARD_ID_1", o);
 	}
 
@@ -40,7 +42,7 @@ public class RunJobs
 	[Fact]
 	public void Run_HitByACarShowsThePunishment()
 	{
-		string o = Run("tap 10\n" + string.Concat(Enumerable.Repeat("press\nwait 1.5\nrelease\nwait 0.3\n", 12)) + "wait 15\nshow\n", seed: 5);
+		string o = Run("tap 10\n" + string.Concat(Enumerable.Repeat("press\nwait 3\nrelease\nwait 0.3\n", 12)) + "wait 15\nshow\n", seed: 5);
 
 		Assert.Contains("[Sound] m_acGameOverByCar", o);
 		Assert.Equal("Character00_punishment", Last(o, "UIGameOver/m_goPunishment/m_uiSpritePunishment"));

@@ -56,6 +56,7 @@ public class TitleJobs
 		Assert.Equal("ARCADE", Last(s[0], "UIPopupMode/m_uiLabelArcadeTitle"));
 		Assert.Equal("ARCADE", Last(s[1], "UIMain/m_uiLabelGameLevel"));
 		Assert.Equal("0", Last(s[2], "UICommonInGame/m_uiLabelBest"));
+		Assert.Null(Last(s[2], "UIInGame/m_goLife[0]"));
 		Assert.Null(Last(s[2], "UIInGame/m_goLife[1]"));
 		Assert.InRange(nScore, 1, 9998);
 		Assert.Equal(nScore, LastInt(s[3], "UIGameOver/m_goScores/m_uiBest"));
