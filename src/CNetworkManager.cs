@@ -105,6 +105,7 @@ public class CNetworkManager : MonoBehaviour
         m_mpiData[nIndex].nState = CSystemConfig.MULTI_STATE.LIVE;
         m_mpiData[nIndex].nScore = 0;
         m_mpiData[nIndex].nGameScore = 0;
+        m_mpiData[nIndex].nReadyState = CSystemConfig.MULTIROOM_READY.NOT;
     }
 
     // 플레이어 정보를 초기화한다.
@@ -845,7 +846,7 @@ public class CNetworkManager : MonoBehaviour
 
         TypedLobby typedLobby = new TypedLobby();
         typedLobby.Type = LobbyType.Default;
-        PhotonNetwork.CreateRoom(CUserInfo.GetMultiFriendRoomName(), roomops, typedLobby);
+        PhotonNetwork.CreateRoom(null, roomops, typedLobby);   // 이름은 자동 생성 (친구 방 이름과 겹치지 않게)
     }
 
 
@@ -1008,9 +1009,9 @@ public class CNetworkManager : MonoBehaviour
 
         if((m_nRoomState == CSystemConfig.MULTI_ROOM_STATE.WAITING || m_nRoomState == CSystemConfig.MULTI_ROOM_STATE.READYCOUNT))
         {
-            if(GameObject.FindGameObjectWithTag("UIPopupMultiRoom").activeSelf)
+            if(m_goMultiRoom.activeSelf)
             {
-                GameObject.FindGameObjectWithTag("UIPopupMultiRoom").GetComponent<CUIPopupMultiRoom>().HideUsersBoard(nSelected);
+                m_goMultiRoom.GetComponent<CUIPopupMultiRoom>().HideUsersBoard(nSelected);
             }
         }
         else if((m_nRoomState == CSystemConfig.MULTI_ROOM_STATE.GAMESTART || m_nRoomState == CSystemConfig.MULTI_ROOM_STATE.OUT))
@@ -1026,7 +1027,7 @@ public class CNetworkManager : MonoBehaviour
 
         if((m_nRoomState == CSystemConfig.MULTI_ROOM_STATE.WAITING || m_nRoomState == CSystemConfig.MULTI_ROOM_STATE.READYCOUNT))
         {
-            GameObject.FindGameObjectWithTag("UIPopupMultiRoom").GetComponent<CUIPopupMultiRoom>().UpdateMasterClientMarkAll();
+            m_goMultiRoom.GetComponent<CUIPopupMultiRoom>().UpdateMasterClientMarkAll();
         }
 
 
@@ -1037,7 +1038,7 @@ public class CNetworkManager : MonoBehaviour
             if(PhotonNetwork.room.playerCount == 1)
             {
                 ChangeRoomState(CSystemConfig.MULTI_ROOM_STATE.WAITING);
-                GameObject.FindGameObjectWithTag("UIPopupMultiRoom").GetComponent<CUIPopupMultiRoom>().UpdateRoomMsg("WAIT");
+                m_goMultiRoom.GetComponent<CUIPopupMultiRoom>().UpdateRoomMsg("WAIT");
             }
             else
             {

@@ -266,9 +266,10 @@ public class CUIPopupMultiPlayManager : MonoBehaviour {
 
 	public void DisplayErrorMsg(string strMsg)
 	{
-		m_uiLabelMsg.text = strMsg;
 		StopCoroutine("FlashMsg");
 		HideLoadingBar();
+		m_uiLabelMsg.text = strMsg;
+		m_uiLabelMsg.alpha = 1.0f;
 		if( m_goBtnJoin.activeSelf == false )
 			m_goBtnJoin.SetActive(true);
 	}
@@ -276,6 +277,7 @@ public class CUIPopupMultiPlayManager : MonoBehaviour {
 	public void DisplayMsg(string strMsg)
 	{
 		m_uiLabelMsg.text = strMsg;
+		StopCoroutine("FlashMsg");
 		StartCoroutine("FlashMsg");
 	}
 

@@ -99,12 +99,14 @@ public class RunJobs
 	}
 
 	// 16. No leave (59) before a room; short name -> notice, the offered one kept; lobby chat, quick
-	// match, room chat, start alone: the race, the awards, the room again; leave, log out, rename.
+	// match, room chat, start alone: the race, the awards, the room again; leave, log out, rename;
+	// a friend room, and the lobby chat room after it keeps a name of its own.
 	[Fact]
 	public void Multiplay_LobbyRoomRaceAwards()
 	{
 		string o = Run("tap 57\ntap 59\ntap 60\ntype ab\ntap 37\ntap 58\nwait 1\ntap 66\ntype hi\nshow\ntap 67\nwait 1\ntap 68\ntype hey\nshow\n"
-			+ "tap 65\nwait 5\npress\nwait 5\nrelease\nshow\nwait 55\nshow\nwait 10\nshow\ntap 59\nwait 1\ntap 1\nwait 1\ntap 60\ntype Runner\nshow\n");
+			+ "tap 65\nwait 5\npress\nwait 5\nrelease\nshow\nwait 55\nshow\nwait 10\nshow\ntap 59\nwait 1\ntap 1\nwait 1\ntap 60\ntype Runner\nshow\n"
+			+ "tap 58\nwait 1\ntap 61 1\ntap 70\ntype room1\nwait 1\ntap 59\nwait 1\n");
 		string[] s = Shows(o);
 		string strName = Last(s[1], "UIPopupMultiRoom/m_uiName");
 
@@ -119,5 +121,7 @@ public class RunJobs
 		Assert.Equal(strName, Last(s[4], "UIPopupMultiRoom/m_uiName"));
 		Assert.Equal("Connect", Last(s[5], "UIPopupMultiplay/m_goConnectServer/m_goBtnJoin/m_uiLabelBtnJoin"));
 		Assert.Equal("Runner", Last(s[5], "UIPopupMultiplay/m_goConnectServer/m_uiLabelName"));
+		Assert.Contains("[Photon] create room room1 (max 6)", o);
+		Assert.DoesNotContain("[Photon] create room room1 (max 100)", o);
 	}
 }

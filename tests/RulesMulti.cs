@@ -29,11 +29,13 @@ public class MultiplayRules
 		Assert.Equal(2, nm.SetPlayerInfo(23, 9, "again", LIVE, 4));
 		Assert.Equal(9, nm.GetPlayerCharacterByID(23));
 
+		nm.SetReadyByID(22, CSystemConfig.MULTIROOM_READY.YET);
 		nm.InitPlayerInfoByID(22);
 		nm.InitPlayerInfoByID(99);
 		Assert.False(nm.IsActivePlayerByID(22));
 		Assert.Equal("----", nm.GetPlayerNameByID(22));
 		Assert.Equal(1, nm.SetPlayerInfo(27, 0, "late", LIVE));
+		Assert.Equal(CSystemConfig.MULTIROOM_READY.NOT, nm.GetReadyByID(27));
 		Assert.Equal("again", nm.GetPlayerNameByID(23));
 		Assert.Equal(5, nm.GetPlayerIndex(26));
 	}
