@@ -240,7 +240,7 @@ public class CSocialManager : MonoBehaviour {
 			LeaderboardCollection.Public,
 			LeaderboardTimeSpan.AllTime,
 			(LeaderboardScoreData data) => {
-				int nRank = data.PlayerScore.rank;
+				int nRank = data.PlayerScore != null ? data.PlayerScore.rank : 0;
 
 				CSystemConfig.SetNowRank ( nRank);
 				CSystemConfig.SetLoadRank (true );
@@ -262,7 +262,7 @@ public class CSocialManager : MonoBehaviour {
 			LeaderboardCollection.Public,  
 			LeaderboardTimeSpan.AllTime,  
 			(LeaderboardScoreData data) => {  
-				int nRank = data.PlayerScore.rank;
+				int nRank = data.PlayerScore != null ? data.PlayerScore.rank : 0;
 
 				CSystemConfig.SetNowEasyRank ( nRank);
 				// Set by whichever of the three requests returns, not only after all of them have
@@ -285,7 +285,7 @@ public class CSocialManager : MonoBehaviour {
 			LeaderboardCollection.Public,  
 			LeaderboardTimeSpan.AllTime,  
 			(LeaderboardScoreData data) => {  
-				int nRank = data.PlayerScore.rank;
+				int nRank = data.PlayerScore != null ? data.PlayerScore.rank : 0;
 
 				CSystemConfig.SetNowSponsorRank ( nRank);
 				CSystemConfig.SetLoadRank (true );

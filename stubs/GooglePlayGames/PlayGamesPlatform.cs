@@ -100,13 +100,13 @@ namespace GooglePlayGames
 		}
 
 		// Answers the player's own entry: rank 1 on a board holding the player's score (no one else
-		// reports here), 0 when the player has none there.
+		// reports here), no entry (PlayerScore null) when the player has none there.
 		public void LoadScores(string board, LeaderboardStart start, int rowCount, LeaderboardCollection collection,
 			LeaderboardTimeSpan timeSpan, Action<LeaderboardScoreData> callback)
 		{
 			int nRank = m_scores.ContainsKey(board) ? 1 : 0;
 			Print("rank on " + board + ": " + nRank);
-			callback(new LeaderboardScoreData { PlayerScore = new PlayGamesScore(nRank) });
+			callback(new LeaderboardScoreData { PlayerScore = nRank == 0 ? null : new PlayGamesScore(nRank) });
 		}
 
 		public void ShowLeaderboardUI()
