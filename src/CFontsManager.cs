@@ -28,12 +28,12 @@ public class CFontsManager : MonoBehaviour
 	//==============================
 	// * GetLocalizingFont() - 게임 현지화 폰트 전송
 	// - Return : 게임 현지화 폰트 반환
-	// -> 현지화 언어가 SystemLanguage.Bulgarian이면 m_fChinese 폰트 반환, 나머지는 기본 폰트 반환
+	// -> 현지화 언어가 SystemLanguage.Chinese이면 m_fChinese 폰트 반환, 나머지는 기본 폰트 반환
 	//==============================
 	public Font GetLocalizingFont()
 	{
 		// m_fChinese 폰트를 쓰는 언어인 경우
-		if(CLanguageManager.GetGameLanguage() == (int)SystemLanguage.Bulgarian)
+		if(CLanguageManager.GetGameLanguage() == (int)SystemLanguage.Chinese)
 		{
 			return m_fChinese;
 		}

@@ -25,6 +25,7 @@ public class CGAManager : MonoBehaviour
 		else if(instance != this)
 		{
 			Destroy(gameObject);
+			return;
 		}
 
 		// 구글 아날리틱스 세션 시작

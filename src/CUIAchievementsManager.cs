@@ -99,13 +99,15 @@ public class CUIAchievementsManager : MonoBehaviour {
 		// reward
 		int nRewardType = CAchievementsInfo.GetDataRewardType(nIndex);
 		// snck info
-		m_uiSpriteReward[nBoardIndex].spriteName = "icon_food" + nIndex.ToString("000");
+		m_uiSpriteReward[nBoardIndex].spriteName = "icon_food" + nRewardType.ToString("000");
 	}
 
 	float GetAchievementProcess(int nIndex)
 	{
 		int nNow = CAchievementsInfo.GetAchievementValue(nIndex);
 		int nNext = CAchievementsInfo.GetDataAchievementNextValue(nIndex);
+		if(nNext == -2)
+			return 1f;
 		
 		float fPer = (float)nNow / (float)nNext;
 		

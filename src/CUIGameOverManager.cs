@@ -154,6 +154,10 @@ public class CUIGameOverManager : MonoBehaviour
 		texture.ReadPixels(new Rect(x1, y1, width, height), 0, 0, true);
 		texture.Apply();
 
+		if ( m_texFinish != null )
+		{
+			Destroy(m_texFinish);
+		}
 		m_texFinish = texture;
 		texture = null;
 

@@ -105,8 +105,8 @@ public class CUIUpgradeManager : MonoBehaviour
             if (m_goUnlock.activeSelf == false)
             {
                 m_goUnlock.SetActive(true);
-                m_uiLabelUnlockPrice.text = CCharactersInfo.GetCharacterUnlockPrice(m_nPage).ToString();
             }
+            m_uiLabelUnlockPrice.text = CCharactersInfo.GetCharacterUnlockPrice(m_nPage).ToString();
 
             m_uiLabelSelect.text = CLanguageManager.GetLanguage("upgrade_experience00");
         }

@@ -20,16 +20,17 @@ public class PopupJobs
 		Assert.Equal("Character Bonus", Last(s[2], "UIUpgrade/m_goBoardExDialog/m_uiLabelDialogTitle"));
 	}
 
-	// 5. The option line follows the page: Captain Joe's lives, none for Tommy, Skater Sid's slow
-	// motion after Dino Dan's lives.
+	// 5. The option line and the unlock price follow the page: Captain Joe's lives, none for Tommy,
+	// Skater Sid's slow motion and price after Dino Dan's lives and price.
 	[Fact]
-	public void Upgrade_OptionLineFollowsThePage()
+	public void Upgrade_OptionLineAndPriceFollowThePage()
 	{
 		string[] s = Shows(Run("tap 4\ntap 11\nshow\ntap 12\nshow\ntap 11\ntap 11\ntap 11\ntap 11\nshow\n"));
 
 		Assert.Equal("Lives + 2", Last(s[0], "UIUpgrade/m_goOption/m_uiLabelOption"));
 		Assert.Null(Last(s[1], "UIUpgrade/m_goOption/m_uiLabelOption"));
 		Assert.Equal("Slow motion", Last(s[2], "UIUpgrade/m_goOption/m_uiLabelOption"));
+		Assert.Equal("3000", Last(s[2], "UIUpgrade/m_goUnlock/m_uiLabelUnlockPrice"));
 	}
 
 	// 5. A locked character is tried after a rewarded video: the run is played with it.

@@ -324,7 +324,11 @@ namespace UnityEngine
 				}
 				return;
 			}
-			GameObject go = (GameObject)obj;
+			// An asset (a texture) holds nothing here to free.
+			if (!(obj is GameObject go))
+			{
+				return;
+			}
 			foreach (GameObject g in Tree(go).ToList())
 			{
 				g.m_bDestroyed = true;

@@ -133,7 +133,7 @@ namespace UnityEngine
 
 	public enum SystemLanguage
 	{
-		Bulgarian = 4
+		Chinese = 6
 	}
 
 	public static class Input
