@@ -73,7 +73,7 @@ public class CGamePlayManager : MonoBehaviour {
 
 	void Start () {
 		m_goUICamera.transform.localScale = new Vector3(1.0f,1.0f,1.0f);
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 		string strVer = "Ver. " + Config.GetVer();
 		m_uiLabelVer.text = strVer;
@@ -343,7 +343,7 @@ public class CGamePlayManager : MonoBehaviour {
 			fBoostPower += 1.0f;
 		}
 		if (CBlockBonusInfo.GetBlockBonusLevel (3) > 0) {
-			fBoostPower += (float)((float)CBlockBonusInfo.GetBlockBonusNowValue (3) * 0.01 * 2.0);
+			fBoostPower += (float)(CBlockBonusInfo.GetBlockBonusNowValue (3) * 0.01 * 2.0);
 			UnityEngine.Debug.Log ("BoostPower : " + fBoostPower);
 		}
 
@@ -789,7 +789,7 @@ public class CGamePlayManager : MonoBehaviour {
 				
 				m_uiLabelScore.text = m_nScore.ToString();
 				
-				nGoIdx = (int)(m_nDistance / 1000);
+				nGoIdx = m_nDistance / 1000;
 				if (nGoIdx > m_nDistanceIdx) {
 					m_nDistanceIdx = nGoIdx;
 					

@@ -17,7 +17,7 @@ public class CLoadManager : MonoBehaviour
 
         //게임에서 사용할 값 로드
         nValue = SecurityPlayerPrefs.GetInt("GameLevel", 0);
-        CUserInfo.SetGameLevel((int)nValue);
+        CUserInfo.SetGameLevel(nValue);
 
         nValue = SecurityPlayerPrefs.GetInt("FreeGift", 0);
         // Any nonzero stored value counts as true.
@@ -31,24 +31,24 @@ public class CLoadManager : MonoBehaviour
         }
 
         nValue = SecurityPlayerPrefs.GetInt("ResultAdsCnt", 0);
-        CUserInfo.SetResultAdsCnt((int)nValue);
+        CUserInfo.SetResultAdsCnt(nValue);
 
         CUserInfo.SetNextAdsTime(SecurityPlayerPrefs.GetLong("NextAdsTime", 0));
 
         nValue = SecurityPlayerPrefs.GetInt("BestScoreEasy", 0);
-        CUserInfo.SetBestScoreEasy((int)nValue);
+        CUserInfo.SetBestScoreEasy(nValue);
 
         nValue = SecurityPlayerPrefs.GetInt("BestScoreArcade", 0);
-        CUserInfo.SetBestScoreArcade((int)nValue);
+        CUserInfo.SetBestScoreArcade(nValue);
 
         nValue = SecurityPlayerPrefs.GetInt("PlayAppCnt", 0);
-        CUserInfo.SetPlayAppCnt((int)nValue);
+        CUserInfo.SetPlayAppCnt(nValue);
 
         nValue = SecurityPlayerPrefs.GetInt("GameOverTipStep", 0);
-        CUserInfo.SetGameOverTipStep((int)nValue);
+        CUserInfo.SetGameOverTipStep(nValue);
 
         nValue = SecurityPlayerPrefs.GetInt("ReviewStat", 0);
-        CUserInfo.SetReviewStat((int)nValue);
+        CUserInfo.SetReviewStat(nValue);
 
         // Slot 0 holds the Facebook flag and slot 1 the Twitter flag.
         nValue = SecurityPlayerPrefs.GetInt("RewardPostFB", 0);  //facebook
@@ -72,7 +72,7 @@ public class CLoadManager : MonoBehaviour
         }
 
         nValue = SecurityPlayerPrefs.GetInt("DayCharacter", 0);  //character of day
-        CUserInfo.SetDayCharacter((int)nValue);
+        CUserInfo.SetDayCharacter(nValue);
 
         // Falls back to "00" when no name has been saved.
         strKey = SecurityPlayerPrefs.GetString("MultiUserName", "00");
@@ -85,9 +85,9 @@ public class CLoadManager : MonoBehaviour
         CCharactersInfo.Init();
         CBlockBonusInfo.InitBlockBonusInfo();
         nValue = SecurityPlayerPrefs.GetInt("MomDistanceLv", 0);
-        CUserInfo.SetMomDistanceLv((int)nValue);
+        CUserInfo.SetMomDistanceLv(nValue);
         nValue = SecurityPlayerPrefs.GetInt("UsingCharacter", 0);
-        CUserInfo.SetUsingCharacter((int)nValue);
+        CUserInfo.SetUsingCharacter(nValue);
         for (int i = 0; i < Config.GetMaxCharacterCnt(); ++i)
         {
             strKey = "CharacterLock" + i.ToString("0000");

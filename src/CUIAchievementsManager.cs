@@ -109,7 +109,7 @@ public class CUIAchievementsManager : MonoBehaviour {
 		if(nNext == -2)
 			return 1f;
 		
-		float fPer = (float)nNow / (float)nNext;
+		float fPer = (float)nNow / nNext;
 		
 		if(fPer > 1f)
 			return 1f;

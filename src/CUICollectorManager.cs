@@ -24,7 +24,7 @@ public class CUICollectorManager : MonoBehaviour
 		int nMaxCnt= Config.GetMaxCharacterCnt();
 		int nUnLockCnt= 0;
 
-		m_nMaxPage= (int)((float)(nMaxCnt - 1) / 9.0f) + 1;
+		m_nMaxPage= (int)((nMaxCnt - 1) / 9.0f) + 1;
 		m_nPage= nPage;
 
 		m_uiLabelPage.text= (nPage + 1).ToString() + " / " + m_nMaxPage.ToString();
@@ -35,7 +35,7 @@ public class CUICollectorManager : MonoBehaviour
 		}
 		
 		m_uiLabelProgress.text= nUnLockCnt.ToString() + " / " + nMaxCnt.ToString();
-		m_uiSpriteProgress.transform.localScale= new Vector3((float)nUnLockCnt / (float)nMaxCnt, 1.0f, 1.0f);
+		m_uiSpriteProgress.transform.localScale= new Vector3((float)nUnLockCnt / nMaxCnt, 1.0f, 1.0f);
 
 		for (int a= 0; a < m_goBtnCharacter.Length; a++)
 		{

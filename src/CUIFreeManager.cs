@@ -100,7 +100,7 @@ public class CUIFreeManager : MonoBehaviour {
 			fTotalDeltaTime += Time.deltaTime;
 			if(fTotalDeltaTime > 2f)
 				break;
-			nDisplayCoin = nOldCoin + (int)((float)nCoin * (fTotalDeltaTime / 2f));
+			nDisplayCoin = nOldCoin + (int)(nCoin * (fTotalDeltaTime / 2f));
 			m_uiCoin.text = nDisplayCoin.ToString();
 			yield return new WaitForEndOfFrame();
 		}
@@ -133,7 +133,7 @@ public class CUIFreeManager : MonoBehaviour {
 				
 				
 				m_goWaitAds.transform.localPosition = new Vector3(0f, 0f, 0f);
-				int nMin = (int)(nRemainTime / 60);
+				int nMin = nRemainTime / 60;
 				int nSec = nRemainTime % 60;
 				
 				m_uiLabelMin.text = nMin.ToString();

@@ -594,7 +594,7 @@ public class CUIGameOverManager : MonoBehaviour
 				break;
 			}
 
-			nDisplayCoin = nOldCoin + (int)((float)nCoin * (fTotalDeltaTime/2.0f));
+			nDisplayCoin = nOldCoin + (int)(nCoin * (fTotalDeltaTime/2.0f));
 
 			m_uiCoin.text = nDisplayCoin.ToString();
 			yield return new WaitForEndOfFrame();

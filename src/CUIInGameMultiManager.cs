@@ -128,7 +128,7 @@ public class CUIInGameMultiManager : MonoBehaviour
 
 		for (int i = 0; i < 4; i++)
 		{
-			if (nCnt == (int)0)
+			if (nCnt == 0)
 			{
                 m_uiLabelCountdown.color = new Color(1f,0f,0f);
                 m_uiLabelCountdown.text = "GO";
@@ -176,7 +176,7 @@ public class CUIInGameMultiManager : MonoBehaviour
 
 	IEnumerator DisplayRanking()
 	{
-		float	fOldYPoz	= (float)0;
+		float	fOldYPoz	= 0;
 
 		for (int i = 0; i < m_goRanking.Length; i++)
 		{
@@ -187,8 +187,8 @@ public class CUIInGameMultiManager : MonoBehaviour
 
 		SortRanking();
 
-		int	nSortIndex	= (int)0;
-		int	nPlayerState= (int)0;
+		int	nSortIndex	= 0;
+		int	nPlayerState= 0;
 
 		for (int i = 0; i < m_goRanking.Length; i++)
 		{
@@ -226,9 +226,9 @@ public class CUIInGameMultiManager : MonoBehaviour
 			m_nSortRanking[k] = -1;
 		}
 
-		int		nFillIndex		= (int)0;
-		int		nMasterRank		= (int)0;
-		int		nMasterRankIndex= (int)-1;
+		int		nFillIndex		= 0;
+		int		nMasterRank		= 0;
+		int		nMasterRankIndex= -1;
 
 		for (int i = 0; i < m_nSortRanking.Length; i++)
 		{
@@ -273,7 +273,7 @@ public class CUIInGameMultiManager : MonoBehaviour
 		HideGameOver();
 		ShowAwards();
 		
-		int	nIndex		= (int)0;
+		int	nIndex		= 0;
 		
 		for (int i = 5; i >= 0; i--)
 		{
@@ -291,9 +291,9 @@ public class CUIInGameMultiManager : MonoBehaviour
 		yield return new WaitForSeconds(2f);
 		
 		float	fInterval		= 1.0f;
-		int		nDisplayCoin	= (int)0;
-		int		nGetCoin		= (int)0;
-		int		nOldCoin		= (int)0;
+		int		nDisplayCoin	= 0;
+		int		nGetCoin		= 0;
+		int		nOldCoin		= 0;
 
 		if(m_nGetMyCoin > 0)
 			GameObject.FindGameObjectWithTag("SoundsManager").GetComponent<CSoundsManager>().PlayManyCoins();
@@ -357,7 +357,7 @@ public class CUIInGameMultiManager : MonoBehaviour
 	
 	public void	ShowAwards()
 	{
-		float	fY	= (float)0;
+		float	fY	= 0;
 
 		for (int i = 0; i < m_goRanking.Length; i++)
 		{
@@ -380,12 +380,12 @@ public class CUIInGameMultiManager : MonoBehaviour
 			}
 		}
 		
-		int	nIndex			= (int)0;
+		int	nIndex			= 0;
 		string	strFName;
-		int	nPlayerRank		= (int)0;
-		int	nBonusScore		= (int)0;
-		int	nGetPoint		= (int)0;
-		int	nGetCoin		= (int)0;
+		int	nPlayerRank		= 0;
+		int	nBonusScore		= 0;
+		int	nGetPoint		= 0;
+		int	nGetCoin		= 0;
 		
 		for (int i = 0; i < m_nSortRanking.Length; i++)
 		{
@@ -479,8 +479,8 @@ public class CUIInGameMultiManager : MonoBehaviour
 			m_mpiData[i].nGameBonusScore = 0;
 			m_mpiData[i].nGameState			= CSystemConfig.GAME_STATE_CHANGE.NONE;
 			m_mpiData[i].bGameBoost			= false;
-			m_mpiData[i].fGameAcceleration	= (float)0;
-			m_mpiData[i].fGameDistance		= (float)0;
+			m_mpiData[i].fGameAcceleration	= 0;
+			m_mpiData[i].fGameDistance		= 0;
 		}
 	}
 	
@@ -494,11 +494,11 @@ public class CUIInGameMultiManager : MonoBehaviour
 		m_mpiData[nIndex].nGameBonusScore = 0;
 		m_mpiData[nIndex].nGameState		= CSystemConfig.GAME_STATE_CHANGE.NONE;
 		m_mpiData[nIndex].bGameBoost		= false;
-		m_mpiData[nIndex].fGameAcceleration	= (float)0;
+		m_mpiData[nIndex].fGameAcceleration	= 0;
 		m_mpiData[nIndex].fGameMaxSpeed		= fMaxSpeed;
 		m_mpiData[nIndex].fGameGoSpeed		= fGoSpeed;
 		m_mpiData[nIndex].fGameBoostSpeed	= fBoostSpeed;
-		m_mpiData[nIndex].fGameDistance		= (float)0;
+		m_mpiData[nIndex].fGameDistance		= 0;
 	}
 	
 	IEnumerator PlayerProcess()
@@ -615,7 +615,7 @@ public class CUIInGameMultiManager : MonoBehaviour
 			if (IsGameFinish())
 				break;
 
-			int				nRank= (int)1;
+			int				nRank= 1;
 
 			for (int i = 0; i < 6; i++)
 			{
@@ -705,7 +705,7 @@ public class CUIInGameMultiManager : MonoBehaviour
 
 	public int GetPlayerGameScoreByIndex(int nIndex)
 	{
-		int		nScore	= (int)0;
+		int		nScore	= 0;
 		
 		if(nIndex < 0 || nIndex >= m_mpiData.Length)
 		{
@@ -737,7 +737,7 @@ public class CUIInGameMultiManager : MonoBehaviour
 
 	public int GetPlayerStateByIndex(int nIndex)
 	{
-		int		nState	= (int)0;
+		int		nState	= 0;
 		
 		if(nIndex < 0 || nIndex >= m_mpiData.Length)
 		{

@@ -107,8 +107,8 @@ public class CUIMainManager : MonoBehaviour
 
 	public bool CheckSnackBonus(int nSnackIndex)
 	{
-		int			nNeedBlockCnt		= (int)0;
-		int			nCurBlockCnt		= (int)0;
+		int			nNeedBlockCnt		= 0;
+		int			nCurBlockCnt		= 0;
 		int			nNowSnackLevel		= CBlockBonusInfo.GetBlockBonusLevel(nSnackIndex);
 		int			nBlockType;
 
@@ -165,7 +165,7 @@ public class CUIMainManager : MonoBehaviour
 	{
 		int		nNowValue = CAchievementsInfo.GetAchievementValue(nIndex);
 		int		nTargetValue = CAchievementsInfo.GetDataAchievementNextValue(nIndex);
-		float	fPercentage			= (float)nNowValue / (float)nTargetValue;
+		float	fPercentage			= (float)nNowValue / nTargetValue;
 
 		if(fPercentage >= 1)
 			return true;
@@ -205,7 +205,7 @@ public class CUIMainManager : MonoBehaviour
 		GameObject.FindGameObjectWithTag("GameEngine").GetComponent<CPopupManager>().ShowNotice(CLanguageManager.GetLanguage("Event00001"), 0);
 	}
 
-	public void	ShowBubbleTip(int nIndex = (int)0)
+	public void	ShowBubbleTip(int nIndex = 0)
 	{
 
 		string				strTipBubbleKey		= "MainTipBubble";

@@ -296,7 +296,7 @@ public class CUIPopupMultiRoom : MonoBehaviour {
 
 			switch( nState )
 			{
-			case (int)CSystemConfig.MULTIROOM_READY.NOT:
+			case CSystemConfig.MULTIROOM_READY.NOT:
 				if( nIndex == 0 )
 				{
 					m_uiSpriteMyReady.alpha = 1.0f;
@@ -308,7 +308,7 @@ public class CUIPopupMultiRoom : MonoBehaviour {
 					m_uiSpriteReady[nReady].spriteName = "toggle button red";
 				}
 				break;
-			case (int)CSystemConfig.MULTIROOM_READY.YET:
+			case CSystemConfig.MULTIROOM_READY.YET:
 				if( nIndex == 0 )
 				{
 					m_uiSpriteMyReady.alpha = 1.0f;
@@ -356,13 +356,13 @@ public class CUIPopupMultiRoom : MonoBehaviour {
 
 	public void OnClickReady()
 	{
-		if( m_cNM.GetReadyByIndex(0) == (int)CSystemConfig.MULTIROOM_READY.NOT )
+		if( m_cNM.GetReadyByIndex(0) == CSystemConfig.MULTIROOM_READY.NOT )
 		{
-			m_cNM.SendReady( (int)CSystemConfig.MULTIROOM_READY.YET );
+			m_cNM.SendReady( CSystemConfig.MULTIROOM_READY.YET );
 		}
-		else if( m_cNM.GetReadyByIndex(0) == (int)CSystemConfig.MULTIROOM_READY.YET )
+		else if( m_cNM.GetReadyByIndex(0) == CSystemConfig.MULTIROOM_READY.YET )
 		{
-			m_cNM.SendReady( (int)CSystemConfig.MULTIROOM_READY.NOT );
+			m_cNM.SendReady( CSystemConfig.MULTIROOM_READY.NOT );
 		}
 	}
 
