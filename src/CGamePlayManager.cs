@@ -749,7 +749,6 @@ public class CGamePlayManager : MonoBehaviour {
 		float fMomZPoz = 0.0f;
 		float fDistance = 0.0f;
 		
-		float fDeltaTime = 0.0f;
 		int nGoIdx = 0;
 		
 		while (true) {

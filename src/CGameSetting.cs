@@ -30,24 +30,18 @@ public class CGameSetting : MonoBehaviour
 
 	public string GetAdmobBannerID()
 	{
-		string		strID = string.Empty;
-		strID = strAdmobBannerAndroid;
-		return strID;
+		return strAdmobBannerAndroid;
 	}
 
 	public string GetAdmobInterID()
 	{
-		string		strID = string.Empty;
-		strID = strAdmobInterADSAndroid;
-		return strID;
+		return strAdmobInterADSAndroid;
 	}
 	
 
 	public string GetUnityAdsID()
 	{
-		string		strID = string.Empty;
-		strID = strUnityAdsAndroid;
-		return strID;
+		return strUnityAdsAndroid;
 	}
 
 

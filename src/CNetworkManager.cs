@@ -972,7 +972,6 @@ public class CNetworkManager : MonoBehaviour
         ExitGames.Client.Photon.Hashtable operationData = PhotonNetwork.room.customProperties;
         if(((string)operationData["RoomType"]).Equals("CHAT"))
         {
-            int nCurTime = PhotonNetwork.ServerTimestamp;
             string strMsg = otherPlayer.name + CLanguageManager.GetLanguage("SystemMsg0024");
 
             System.DateTime TodayTime = System.DateTime.Now;
@@ -1023,7 +1022,6 @@ public class CNetworkManager : MonoBehaviour
     public void OnMasterClientSwitched(PhotonPlayer newMasterClient)
     {
         Debug.Log(TRLib.Time.GetDebugNowTime() + "OnMasterClientSwitched");
-        int nMasterIndex = GetPlayerIndex(newMasterClient.ID);
 
         if((m_nRoomState == CSystemConfig.MULTI_ROOM_STATE.WAITING || m_nRoomState == CSystemConfig.MULTI_ROOM_STATE.READYCOUNT))
         {
@@ -1178,7 +1176,6 @@ public class CNetworkManager : MonoBehaviour
     void RecvGameOver(int nScore, int nBonusScore, PhotonMessageInfo info)
     {
         int nID = info.sender.ID;
-        int nIndex = GetPlayerIndex(nID);
 
         SetPlayerStateByID(nID, CSystemConfig.MULTI_STATE.DEAD);
         GameObject.FindGameObjectWithTag("UIInGameMulti").GetComponent<CUIInGameMultiManager>().SetPlayerStateByID(nID, CSystemConfig.MULTI_STATE.DEAD, nScore, nBonusScore);
@@ -1316,7 +1313,6 @@ public class CNetworkManager : MonoBehaviour
     [PunRPC]
     private void RecvChatInfo(int nType, string strMsg, PhotonMessageInfo info)
     {
-        int nID = info.sender.ID;
         string strResult = strMsg;
         if(nType == CSystemConfig.MULTI_CHATINFO.ADD)
         {

@@ -227,9 +227,7 @@ public class CSocialManager : MonoBehaviour {
 
 	private void GetPlayerRankEasy() {
 
-		string categoryId = string.Empty;
-
-		categoryId = "LEADERBOARD_ID_1";
+		string categoryId = "LEADERBOARD_ID_1";
 		
 		// Requests one player-centred, public, all-time entry and reads the rank from PlayerScore.
 		// This case reads LEADERBOARD_ID_1 into NowRank and UI slot 1.
@@ -250,9 +248,7 @@ public class CSocialManager : MonoBehaviour {
 	}
 	private void GetPlayerRankNormal() {
 
-		string categoryId = string.Empty;
-
-		categoryId = "LEADERBOARD_ID_0";
+		string categoryId = "LEADERBOARD_ID_0";
 		
 		// Reads LEADERBOARD_ID_0 into NowEasyRank and UI slot 0.
 		PlayGamesPlatform.Instance.LoadScores(
@@ -274,9 +270,7 @@ public class CSocialManager : MonoBehaviour {
 	}
 	private void GetPlayerRankSponsor() {
 
-		string categoryId = string.Empty;
-
-		categoryId = "LEADERBOARD_ID_2";
+		string categoryId = "LEADERBOARD_ID_2";
 		
 		PlayGamesPlatform.Instance.LoadScores(
 			categoryId,  

@@ -151,7 +151,6 @@ public class CUIBlockManager : MonoBehaviour {
 		}
 		
 		int nValue = 0;
-		int nValueNext = 0;
 		int nNeedBlockType = 0;
 		int nIdx = 0;
 		for(int i = 0; i < 4; ++ i)
@@ -225,7 +224,6 @@ public class CUIBlockManager : MonoBehaviour {
 	{
 		// check block
 		int nCnt = 0;
-		int nCurrentCnt = 0;
 		
 		int nLevel = CBlockBonusInfo.GetBlockBonusLevel(nBlockIndex);
 		

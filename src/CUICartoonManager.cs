@@ -58,7 +58,6 @@ public class CUICartoonManager : MonoBehaviour
 	IEnumerator DisplayProcess()
 	{
 		float fProcessTime= 1.0f;
-		float fTotalDeltaTime= 0.0f;
 		float fAlpha= 0.0f;
 		int nPage= 0;
 

@@ -67,7 +67,6 @@ public class CUICommonInGameManager : MonoBehaviour
 	IEnumerator DisplayTimeBar()
 	{
 		float fTime= 60.0f;	
-		CGamePlayManager cGPM= GameObject.FindGameObjectWithTag("GamePlay").GetComponent<CGamePlayManager>();
 
 		while (fTime > 0.0f)
 		{
@@ -153,7 +152,6 @@ public class CUICommonInGameManager : MonoBehaviour
 	{
 		Debug.Log("DisplayInGameChat : " + strMsg);
 
-		CChatWinManager[] cChatWinManager= m_uiGridChat.gameObject.GetComponentsInChildren<CChatWinManager>();
 		Object uiObject= GameObject.FindGameObjectWithTag("ObjectManager").GetComponent<CObjectManager>().GetUIChatMsg((int)CObjectManager.GAMEOBJECT_ID.CHAT_ID_INGAME);
 		GameObject goChat= (GameObject)Instantiate(uiObject, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity);
 		GameObject goChildChat= NGUITools.AddChild(m_uiGridChat.gameObject, goChat);

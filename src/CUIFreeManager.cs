@@ -31,8 +31,7 @@ public class CUIFreeManager : MonoBehaviour {
 	{
 		m_uiLabelFBCoin.text = m_goGameSetting.GetComponent<CGameSetting>().GetFBCoin().ToString();
 		
-		string strLangIdx;
-		strLangIdx = "FreeShop01_" + CSystemConfig.GetFreeIndex().ToString("00");
+		string strLangIdx = "FreeShop01_" + CSystemConfig.GetFreeIndex().ToString("00");
 		m_uiLabelFree01.text = CLanguageManager.GetLanguage(strLangIdx);
 		
 		StartCoroutine("UpdateAdsTime");
@@ -65,8 +64,7 @@ public class CUIFreeManager : MonoBehaviour {
 		int nFreeIndex = CSystemConfig.GetFreeIndex() + 1;
 		CSystemConfig.SetFreeIndex(nFreeIndex);
 		
-		string strLangIdx;
-		strLangIdx = "FreeShop01_" + nFreeIndex.ToString("00");
+		string strLangIdx = "FreeShop01_" + nFreeIndex.ToString("00");
 		m_uiLabelFree01.text = CLanguageManager.GetLanguage(strLangIdx);
 		
 		// start

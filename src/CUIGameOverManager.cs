@@ -159,7 +159,6 @@ public class CUIGameOverManager : MonoBehaviour
 			Destroy(m_texFinish);
 		}
 		m_texFinish = texture;
-		texture = null;
 
 		yield return new WaitForSeconds(1f);
 

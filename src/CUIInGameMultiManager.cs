@@ -176,11 +176,8 @@ public class CUIInGameMultiManager : MonoBehaviour
 
 	IEnumerator DisplayRanking()
 	{
-		float	fOldYPoz	= 0;
-
 		for (int i = 0; i < m_goRanking.Length; i++)
 		{
-			fOldYPoz = m_goRanking[i].transform.localPosition.y;
 						if(m_mpiData[i].bActive)
 							m_uiLabelGameScore[i].text = GetPlayerGameScoreByIndex(i).ToString();
 		}
@@ -705,16 +702,13 @@ public class CUIInGameMultiManager : MonoBehaviour
 
 	public int GetPlayerGameScoreByIndex(int nIndex)
 	{
-		int		nScore	= 0;
-		
 		if(nIndex < 0 || nIndex >= m_mpiData.Length)
 		{
 			Debug.Log(TRLib.Time.GetDebugNowTime() + "[Warring] GetPlayerGameScoreByIndex Index Over - Index : " + nIndex);
 			return -1;
 		}
 
-		nScore = CTRAntiMemoryHack.DecryptionInt(m_mpiData[nIndex].nGameScore);
-		return nScore;
+		return CTRAntiMemoryHack.DecryptionInt(m_mpiData[nIndex].nGameScore);
 	}
 
 	public void SetPlayerGameScoreByID(int nID, int nGameScore)
@@ -737,16 +731,13 @@ public class CUIInGameMultiManager : MonoBehaviour
 
 	public int GetPlayerStateByIndex(int nIndex)
 	{
-		int		nState	= 0;
-		
 		if(nIndex < 0 || nIndex >= m_mpiData.Length)
 		{
 			Debug.Log(TRLib.Time.GetDebugNowTime() + "[Warring] GetPlayerStateByIndex Index Over - Index : " + nIndex);
 			return -1;
 		}
 		
-		nState = m_mpiData[nIndex].nState;
-		return nState;
+		return m_mpiData[nIndex].nState;
 	}
 
 	public void	SetPlayerStateByID(int nID, int nState, int nScore = 0, int nBonusScore = 0)

@@ -204,8 +204,6 @@ public class CUIPopupMultiPlayManager : MonoBehaviour {
 
 	public void CreateFriendRoom()
 	{
-		string[] strArray1 = new string[]{"Cancel", "Ok"};
-
 		GameObject.FindGameObjectWithTag("GameEngine").GetComponent<CPopupManager>().ShowNotice(CLanguageManager.GetLanguage("SystemMsg0017"), 0);
 	}
 
@@ -213,8 +211,6 @@ public class CUIPopupMultiPlayManager : MonoBehaviour {
 	{
 		if( _input.Length < 4 )
 		{
-			string[] strArray1 = new string[]{"Ok"};
-
 			HideLoadingBar();
 			GameObject.FindGameObjectWithTag("GameEngine").GetComponent<CPopupManager>().ShowNotice(CLanguageManager.GetLanguage("SystemMsg0000"), 0);
 			return;
@@ -235,7 +231,6 @@ public class CUIPopupMultiPlayManager : MonoBehaviour {
 		string strName = _input;
 		if( _input.Length < 4 )
 		{
-			string[] strArray1 = new string[]{"Ok"};
 			GameObject.FindGameObjectWithTag("GameEngine").GetComponent<CPopupManager>().ShowNotice(CLanguageManager.GetLanguage("SystemMsg0000"), 0);
 			return;
 		}

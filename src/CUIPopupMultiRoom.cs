@@ -229,8 +229,6 @@ public class CUIPopupMultiRoom : MonoBehaviour {
 
 	public void UpdateMasterClientMarkAll()
 	{
-		string strMark = "misc user";
-
 		for( int i=0; i<6; i++ )
 		{
 			UpdateMasterClientMark(i);

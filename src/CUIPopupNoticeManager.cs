@@ -27,11 +27,8 @@ public class CUIPopupNoticeManager : MonoBehaviour {
 		m_goNoticeBG.transform.localPosition = new Vector3(0,0,0);
 		m_goNoticeBG.SetActive(false);
 		
-		UIButton uiButton = null;
-		
 		//-----------------------
 		// ok
-		uiButton = exitButton.GetComponent<UIButton>();
 		UIEventListener listener = exitButton.GetComponent<UIEventListener>();
 		
 		if (listener == null)

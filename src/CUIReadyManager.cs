@@ -56,7 +56,7 @@ public class CUIReadyManager : MonoBehaviour
         // GMT
         int nToday = DateTime.UtcNow.DayOfYear;
         int nTodayCharacter = 0;
-        int nTodayBonusCoin = CUserInfo.SetDayPoint();
+        CUserInfo.SetDayPoint();
 
         if (nToday == CSystemConfig.GetDayOfYear())
         {
