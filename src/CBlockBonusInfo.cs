@@ -14,8 +14,8 @@ public class CBlockBonusInfo : MonoBehaviour
         int nIndex = 0;
 
         int nNeedBlockTypeCnt = 0;
-        int[] nNeedBlockType = new int[4] { 0, 1, 2, 0 };
-        int[] nNeedBlockCnt = new int[4] { 1, 1, 1, 0 };
+        int[] nNeedBlockType = new int[CSystemConfig.BLOCK_BONUS_COND_MAX] { 0, 1, 2, 0 };
+        int[] nNeedBlockCnt = new int[CSystemConfig.BLOCK_BONUS_COND_MAX] { 1, 1, 1, 0 };
         int[] nBonusValue = new int[11] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 };
         int nMaxLevel = 10;
         nNeedBlockTypeCnt = 3;
@@ -24,24 +24,24 @@ public class CBlockBonusInfo : MonoBehaviour
         ++nIndex;
 
         nNeedBlockTypeCnt = 3; 
-        nNeedBlockType = new int[4] { 4, 5, 6, 0 };
-        nNeedBlockCnt = new int[4] { 1, 1, 1, 0 };
+        nNeedBlockType = new int[CSystemConfig.BLOCK_BONUS_COND_MAX] { 4, 5, 6, 0 };
+        nNeedBlockCnt = new int[CSystemConfig.BLOCK_BONUS_COND_MAX] { 1, 1, 1, 0 };
         nBonusValue = new int[11] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 };
         nMaxLevel = 10;
         m_arrBlockBonusData[nIndex] = SetBlockBonusData(nIndex, nNeedBlockTypeCnt, nNeedBlockType, nNeedBlockCnt, nBonusValue, nMaxLevel);
         ++nIndex;
 
         nNeedBlockTypeCnt = 1;
-        nNeedBlockType = new int[4] { 3, 0, 0, 0 };
-        nNeedBlockCnt = new int[4] { 1, 0, 0, 0 };
+        nNeedBlockType = new int[CSystemConfig.BLOCK_BONUS_COND_MAX] { 3, 0, 0, 0 };
+        nNeedBlockCnt = new int[CSystemConfig.BLOCK_BONUS_COND_MAX] { 1, 0, 0, 0 };
         nBonusValue = new int[11] { 0, 100, 200, 300, 400, 500, 600, 700, 800, 900, 1000 };
         nMaxLevel = 10;
         m_arrBlockBonusData[nIndex] = SetBlockBonusData(nIndex, nNeedBlockTypeCnt, nNeedBlockType, nNeedBlockCnt, nBonusValue, nMaxLevel);
         ++nIndex;
 
         nNeedBlockTypeCnt = 1;
-        nNeedBlockType = new int[4] { 7, 0, 0, 0 };
-        nNeedBlockCnt = new int[4] { 1, 0, 0, 0 };
+        nNeedBlockType = new int[CSystemConfig.BLOCK_BONUS_COND_MAX] { 7, 0, 0, 0 };
+        nNeedBlockCnt = new int[CSystemConfig.BLOCK_BONUS_COND_MAX] { 1, 0, 0, 0 };
         nBonusValue = new int[11] { 0, 5, 10, 15, 20, 25, 30, 35, 40, 45, 50 };
         nMaxLevel = 10;
         m_arrBlockBonusData[nIndex] = SetBlockBonusData(nIndex, nNeedBlockTypeCnt, nNeedBlockType, nNeedBlockCnt, nBonusValue, nMaxLevel);

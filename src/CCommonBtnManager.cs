@@ -376,7 +376,7 @@ public class CCommonBtnManager : MonoBehaviour
 			// 2019. 03. 3 멀티플레이 창 퀵매치 버튼		
 			case 67:
 				{
-					GameObject.FindGameObjectWithTag("Network").GetComponent<CNetworkManager>().JoinGameRoom(0);
+					GameObject.FindGameObjectWithTag("Network").GetComponent<CNetworkManager>().JoinGameRoom(CSystemConfig.MULTI_JOINTYPE.RANDOM);
 				}
 				break;
 			// 2019. 03. 3 멀티플레이 레디방 채팅버튼

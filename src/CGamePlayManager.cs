@@ -237,7 +237,7 @@ public class CGamePlayManager : MonoBehaviour {
 			CAchievementsInfo.AddAchievementValue (4, 1);
 		}
 
-		if (nIdx == 17 && CUserInfo.GetGameLevel () != 10) {
+		if (nIdx == 17 && CUserInfo.GetGameLevel () != (int)CSystemConfig.EGAMELEVEL.ARCADE) {
 			m_nBonusScore += 300;
 		}
 
@@ -245,11 +245,11 @@ public class CGamePlayManager : MonoBehaviour {
 		m_uiLabelScore.text = m_nScore.ToString ();
 		
 		int nBestScore = 0;
-		if (CUserInfo.GetGameLevel () == 0) {
+		if (CUserInfo.GetGameLevel () == (int)CSystemConfig.EGAMELEVEL.EASY) {
 			nBestScore = CUserInfo.GetBestScoreEasy ();
-		} else if(CUserInfo.GetGameLevel () == 1){
+		} else if(CUserInfo.GetGameLevel () == (int)CSystemConfig.EGAMELEVEL.NORMAL){
 			nBestScore = CSystemConfig.GetBestScore ();
-		}else if(CUserInfo.GetGameLevel () == 10){
+		}else if(CUserInfo.GetGameLevel () == (int)CSystemConfig.EGAMELEVEL.ARCADE){
 			nBestScore = CUserInfo.GetBestScoreArcade ();
 		}
 
@@ -292,9 +292,9 @@ public class CGamePlayManager : MonoBehaviour {
 
 		int nSpeedLv = CCharactersInfo.GetCharacterStateInfoSpeedLv (nIdx);
 		int nDampingLv = CCharactersInfo.GetCharacterStateInfoDampingLv (nIdx);
-		int nSpeed = CCharactersInfo.GetCharacterSpeed (nIdx) + CCharactersInfo.GetLevelUpStats (nIdx, 0);
-		int nDamping = CCharactersInfo.GetCharacterDamping (nIdx) + CCharactersInfo.GetLevelUpStats (nIdx, 1);
-		if (CUserInfo.GetGameLevel () == 10) {
+		int nSpeed = CCharactersInfo.GetCharacterSpeed (nIdx) + CCharactersInfo.GetLevelUpStats (nIdx, (int)CCharactersInfo.STATS.SPEED);
+		int nDamping = CCharactersInfo.GetCharacterDamping (nIdx) + CCharactersInfo.GetLevelUpStats (nIdx, (int)CCharactersInfo.STATS.DAMPING);
+		if (CUserInfo.GetGameLevel () == (int)CSystemConfig.EGAMELEVEL.ARCADE) {
 			nSpeed = 6; 
 		}
 
@@ -306,7 +306,7 @@ public class CGamePlayManager : MonoBehaviour {
 			nDamping += CBlockBonusInfo.GetBlockBonusNowValue (1);
 		}
 
-		if (CUserInfo.GetGameLevel () == 10) {
+		if (CUserInfo.GetGameLevel () == (int)CSystemConfig.EGAMELEVEL.ARCADE) {
 			m_fMaxSpeed = nSpeed;
 		} else {
 			m_fMaxSpeed = Config.GetSpeedValue (nSpeed, nSpeedLv);
@@ -315,7 +315,7 @@ public class CGamePlayManager : MonoBehaviour {
 
 		
 		m_nAgainCnt = CCharactersInfo.GetCharacterStateInfoOption (nIdx, 3);
-		if (CUserInfo.GetGameLevel () == 10) {
+		if (CUserInfo.GetGameLevel () == (int)CSystemConfig.EGAMELEVEL.ARCADE) {
 			m_nAgainCnt = 0;
 		}
 		m_bWaitAgain = false;
@@ -339,7 +339,7 @@ public class CGamePlayManager : MonoBehaviour {
 
 		
 		float fBoostPower = 2.0f;
-		if (nIdx == 6 && CUserInfo.GetGameLevel () != 10) {
+		if (nIdx == 6 && CUserInfo.GetGameLevel () != (int)CSystemConfig.EGAMELEVEL.ARCADE) {
 			fBoostPower += 1.0f;
 		}
 		if (CBlockBonusInfo.GetBlockBonusLevel (3) > 0) {
@@ -384,7 +384,7 @@ public class CGamePlayManager : MonoBehaviour {
 			float fDeltaTime = Time.deltaTime;
 			
 			float fBoostDeltaTime = 0.0f;
-			if (nState == 1 || nState == 2) {
+			if (nState == CSystemConfig.GAME_STATE_CHANGE.GO || nState == CSystemConfig.GAME_STATE_CHANGE.STAY_MAX) {
 				fBoostDeltaTime = CUserInfo.GetBoostPower() * fDeltaTime;
 			} else {
 				fBoostDeltaTime = CUserInfo.GetBoostDelPower() * fDeltaTime * -1.0f;
@@ -394,8 +394,8 @@ public class CGamePlayManager : MonoBehaviour {
 				CUserInfo.AddBoostGage (fBoostDeltaTime);
 			}
 			
-			if (nState != 0) {
-				if (nState == 1) {
+			if (nState != CSystemConfig.GAME_STATE_CHANGE.NONE) {
+				if (nState == CSystemConfig.GAME_STATE_CHANGE.GO) {
 					if (m_bIsFootStepProcess == false) {
 						m_bIsFootStepProcess = true;
 						StartCoroutine ("FootStepProcess");
@@ -405,33 +405,33 @@ public class CGamePlayManager : MonoBehaviour {
 						CUserInfo.SetIsBoostStop (false);
 					}
 						
-					if (CUserInfo.GetGameLevel () == 0 || CUserInfo.GetGameLevel () == 1) {
+					if (CUserInfo.GetGameLevel () == (int)CSystemConfig.EGAMELEVEL.EASY || CUserInfo.GetGameLevel () == (int)CSystemConfig.EGAMELEVEL.NORMAL) {
 						if (m_fAcceleration < m_fMaxSpeed) {
 							m_fAcceleration += fDeltaTime * m_fGoSpeed;
 						} else {
 							m_fAcceleration = m_fMaxSpeed;
-							nState = 2;
+							nState = CSystemConfig.GAME_STATE_CHANGE.STAY_MAX;
 						}
-					} else if (CUserInfo.GetGameLevel () == 10) {
+					} else if (CUserInfo.GetGameLevel () == (int)CSystemConfig.EGAMELEVEL.ARCADE) {
 						m_fAcceleration = m_fMaxSpeed;
-						nState = 2;
+						nState = CSystemConfig.GAME_STATE_CHANGE.STAY_MAX;
 					}
-				} else if (nState == 3) {
+				} else if (nState == CSystemConfig.GAME_STATE_CHANGE.STOP) {
 					if (m_bIsFootStepProcess) {
 						m_bIsFootStepProcess = false;
 						StopCoroutine ("FootStepProcess");
 					}
-					if (CUserInfo.GetGameLevel () == 0 || CUserInfo.GetGameLevel () == 1) {
+					if (CUserInfo.GetGameLevel () == (int)CSystemConfig.EGAMELEVEL.EASY || CUserInfo.GetGameLevel () == (int)CSystemConfig.EGAMELEVEL.NORMAL) {
 						if (m_fAcceleration > 0.0f) {
 							m_fAcceleration -= fDeltaTime * m_fGoSpeed;
 						} else {
 							m_fAcceleration = 0.0f;
-							nState = 0;
+							nState = CSystemConfig.GAME_STATE_CHANGE.NONE;
 						}
-					} else if (CUserInfo.GetGameLevel () == 10) {
+					} else if (CUserInfo.GetGameLevel () == (int)CSystemConfig.EGAMELEVEL.ARCADE) {
 						m_fAcceleration = 0.0f;
 						if (!CUserInfo.IsBoost ()) {
-							nState = 0;
+							nState = CSystemConfig.GAME_STATE_CHANGE.NONE;
 						}
 					}
 						
@@ -516,17 +516,17 @@ public class CGamePlayManager : MonoBehaviour {
 			} else {
 				GameStart();
 
-				if (CUserInfo.GetGameLevel () == 0 || CUserInfo.GetGameLevel () == 1) {
-					nState = 1;
+				if (CUserInfo.GetGameLevel () == (int)CSystemConfig.EGAMELEVEL.EASY || CUserInfo.GetGameLevel () == (int)CSystemConfig.EGAMELEVEL.NORMAL) {
+					nState = CSystemConfig.GAME_STATE_CHANGE.GO;
 					m_cPlayerManager.PlayRunAni();
-				} else if (CUserInfo.GetGameLevel () == 10) {
-					nState = 1;
+				} else if (CUserInfo.GetGameLevel () == (int)CSystemConfig.EGAMELEVEL.ARCADE) {
+					nState = CSystemConfig.GAME_STATE_CHANGE.GO;
 					m_cPlayerManager.PlayRunAni();
 				}
 			}
 			
 		} else if (CSystemConfig.stateGame == CSystemConfig.STATE.PLAY) {
-			if (CUserInfo.GetGameLevel () == 0 || CUserInfo.GetGameLevel () == 1) {
+			if (CUserInfo.GetGameLevel () == (int)CSystemConfig.EGAMELEVEL.EASY || CUserInfo.GetGameLevel () == (int)CSystemConfig.EGAMELEVEL.NORMAL) {
 				if (m_bBreak) {
 					return;
 				}
@@ -534,21 +534,21 @@ public class CGamePlayManager : MonoBehaviour {
 					PlayAgain ();
 				}
 				
-				nState = 1;
+				nState = CSystemConfig.GAME_STATE_CHANGE.GO;
 				
 				m_cPlayerManager.PlayRunAni();
 				
 				if (GameObject.FindGameObjectWithTag ("Network").GetComponent<CNetworkManager> ().IsConnect ()) {
 					GameObject.FindGameObjectWithTag ("Network").GetComponent<CNetworkManager> ().InputMouse (nState);
 				}
-			} else if (CUserInfo.GetGameLevel () == 10) {
+			} else if (CUserInfo.GetGameLevel () == (int)CSystemConfig.EGAMELEVEL.ARCADE) {
 				if (m_bBreak) {
 					return;
 				}
 				if (m_bWaitAgain) {
 					PlayAgain ();
 				}
-				nState = 1;
+				nState = CSystemConfig.GAME_STATE_CHANGE.GO;
 				
 				m_cPlayerManager.PlayRunAni();
 			}
@@ -560,7 +560,7 @@ public class CGamePlayManager : MonoBehaviour {
 				if (m_bBreak) {
 					m_bBreak = false;
 				} else {
-					nState = 3;
+					nState = CSystemConfig.GAME_STATE_CHANGE.STOP;
 					
 					if (GameObject.FindGameObjectWithTag ("Network").GetComponent<CNetworkManager> ().IsConnect ()) {
 						GameObject.FindGameObjectWithTag ("Network").GetComponent<CNetworkManager> ().InputMouse (nState);
@@ -685,7 +685,7 @@ public class CGamePlayManager : MonoBehaviour {
 		m_uiSpriteBoostOn.spriteName = "icon_boost_off";
 		
 		m_fAcceleration = 0.0f;
-		nState = 0;
+		nState = CSystemConfig.GAME_STATE_CHANGE.NONE;
 		
 		m_cPlayerManager.PlayBright();
 		
@@ -696,7 +696,7 @@ public class CGamePlayManager : MonoBehaviour {
 			GameObject.FindGameObjectWithTag ("Network").GetComponent<CNetworkManager> ().PlayerBoost (false);
 		}
 		
-		if (CUserInfo.GetGameLevel () < 10 && GetPlayCharacterIdx () == 18) {
+		if (CUserInfo.GetGameLevel () < (int)CSystemConfig.EGAMELEVEL.ARCADE && GetPlayCharacterIdx () == 18) {
 			m_nBonusScore += 100;
 			GameObject.FindGameObjectWithTag ("UIInGame").GetComponent<CUIInGameManager> ().GetPoint (100);
 		}
@@ -848,7 +848,7 @@ public class CGamePlayManager : MonoBehaviour {
 	}
 	
 	#region GameOver
-	public void GameOver(int nType = 0) {
+	public void GameOver(int nType = (int)CSystemConfig.EGAMEOVER_TYPE.NORMAL) {
 		CUserInfo.SetGameOverType(nType);
 		if (nType == 1) {//CarCrash
 			if (m_bWaitAgain)
@@ -856,11 +856,11 @@ public class CGamePlayManager : MonoBehaviour {
 			
 			if (GameObject.FindGameObjectWithTag ("Network").GetComponent<CNetworkManager> ().IsConnect ()) {
 				m_bWaitAgain = true;
-				if (nState == 1 || nState == 2) {
+				if (nState == CSystemConfig.GAME_STATE_CHANGE.GO || nState == CSystemConfig.GAME_STATE_CHANGE.STAY_MAX) {
 					m_bBreak = true;
 				}
 				m_fAcceleration = 0.0f;
-				nState = 0;
+				nState = CSystemConfig.GAME_STATE_CHANGE.NONE;
 					
 				m_cPlayerManager.StopAnimator();
 				GameObject.FindGameObjectWithTag("UICommonInGame").GetComponent<CUICommonInGameManager>().Respawn();
@@ -874,11 +874,11 @@ public class CGamePlayManager : MonoBehaviour {
 				
 				if (m_nAgainCnt > 0) {
 					m_bWaitAgain = true;
-					if (nState == 1 || nState == 2) {
+					if (nState == CSystemConfig.GAME_STATE_CHANGE.GO || nState == CSystemConfig.GAME_STATE_CHANGE.STAY_MAX) {
 						m_bBreak = true;
 					}
 					m_fAcceleration = 0.0f;
-					nState = 0;
+					nState = CSystemConfig.GAME_STATE_CHANGE.NONE;
 					m_nAgainCnt--;
 					
 					GameObject.FindGameObjectWithTag ("UIInGame").GetComponent<CUIInGameManager> ().UpdateUILife (m_nAgainCnt);
@@ -890,13 +890,13 @@ public class CGamePlayManager : MonoBehaviour {
 					m_cPlayerManager.StopAnimator();
 				}
 			}
-		} else if (nType == 2) {
+		} else if (nType == (int)CSystemConfig.PLAY.OVER_TIME) {
 			m_fAcceleration = 0.0f;
-			nState = 0;
+			nState = CSystemConfig.GAME_STATE_CHANGE.NONE;
 		} else {
 			m_cSoundsManager.PlayGameOverByMom();
 
-			if (CUserInfo.GetGameLevel () < 10 && GetPlayCharacterIdx () == 19) {
+			if (CUserInfo.GetGameLevel () < (int)CSystemConfig.EGAMELEVEL.ARCADE && GetPlayCharacterIdx () == 19) {
 				m_nScore += 500;
 			}
 
@@ -915,7 +915,7 @@ public class CGamePlayManager : MonoBehaviour {
 		bool bNewRecord = false;
 		int nNewRecord = 0;
 		if (!GameObject.FindGameObjectWithTag ("Network").GetComponent<CNetworkManager> ().IsConnect ()) {
-		if (CUserInfo.GetGameLevel () == 0) {
+		if (CUserInfo.GetGameLevel () == (int)CSystemConfig.EGAMELEVEL.EASY) {
 			if (m_nScore > CUserInfo.GetBestScoreEasy ()) {
 				CUserInfo.SetBestScoreEasy (m_nScore);
 					bNewRecord = true;
@@ -924,7 +924,7 @@ public class CGamePlayManager : MonoBehaviour {
 			if (m_nScore >= 1000) {
 				m_goGameModule.GetComponent <CSocialManager> ().ReportAchievement (1);
 			}
-		} else if (CUserInfo.GetGameLevel () == 1) {
+		} else if (CUserInfo.GetGameLevel () == (int)CSystemConfig.EGAMELEVEL.NORMAL) {
 			if (m_nScore > CSystemConfig.GetBestScore ()) {
 				CSystemConfig.SetBestScore (m_nScore);
 					bNewRecord = true;
@@ -935,7 +935,7 @@ public class CGamePlayManager : MonoBehaviour {
 			} else if (m_nScore >= 1000) {
 				m_goGameModule.GetComponent <CSocialManager> ().ReportAchievement (2);
 			}
-		} else if (CUserInfo.GetGameLevel () == 10) {
+		} else if (CUserInfo.GetGameLevel () == (int)CSystemConfig.EGAMELEVEL.ARCADE) {
 			if (m_nScore > CUserInfo.GetBestScoreArcade ()) {
 				CUserInfo.SetBestScoreArcade (m_nScore);
 					bNewRecord = true;
@@ -1000,7 +1000,7 @@ public class CGamePlayManager : MonoBehaviour {
 		
 		m_bBreak = true;
 		m_fAcceleration = 0.0f;
-		nState = 0;
+		nState = CSystemConfig.GAME_STATE_CHANGE.NONE;
 		
 		if (GameObject.FindGameObjectWithTag ("Network").GetComponent<CNetworkManager> ().IsConnect ()) {
 			GameObject.FindGameObjectWithTag ("Network").GetComponent<CNetworkManager> ().InputMouse (nState);
@@ -1017,12 +1017,12 @@ public class CGamePlayManager : MonoBehaviour {
 	public void OnClickChangeMode () {
 		int nMode = CUserInfo.GetGameLevel ();
 		nMode ++;
-		if (nMode > 10) {
+		if (nMode > (int)CSystemConfig.EGAMELEVEL.ARCADE) {
 			GameObject.FindGameObjectWithTag ("UIMain").GetComponent <CUIMainManager> ().DisableBubbleTip ();
-			nMode = 0;
+			nMode = (int)CSystemConfig.EGAMELEVEL.EASY;
 		}
 		if (nMode == 2) {
-			nMode = 10;
+			nMode = (int)CSystemConfig.EGAMELEVEL.ARCADE;
 		}
 		OnClickChangeMode (nMode);
 	}
@@ -1040,7 +1040,7 @@ public class CGamePlayManager : MonoBehaviour {
 	}
 
 	public void AddDistanceBonusCoin(int nDistance) {
-		if (CUserInfo.GetGameLevel () == 10) {
+		if (CUserInfo.GetGameLevel () == (int)CSystemConfig.EGAMELEVEL.ARCADE) {
 			return;
 		}
 
@@ -1056,7 +1056,7 @@ public class CGamePlayManager : MonoBehaviour {
 		}
 		
 		if (nBonusCoin > 0) {
-			if (CUserInfo.GetGameLevel ()== 1) {
+			if (CUserInfo.GetGameLevel ()== (int)CSystemConfig.EGAMELEVEL.NORMAL) {
 				nBonusCoin = nBonusCoin * 2;
 			}
 			GameObject.FindGameObjectWithTag ("UICoin").GetComponent<CUICoinManager> ().GetCoin (nBonusCoin);

@@ -54,21 +54,21 @@ public class CLoadManager : MonoBehaviour
         nValue = SecurityPlayerPrefs.GetInt("RewardPostFB", 0);  //facebook
         if (nValue == 0)
         {
-            CUserInfo.SetRewardPost(0, false);
+            CUserInfo.SetRewardPost((int)CSystemConfig.ESHARETYPE.FACEBOOK, false);
         }
         else
         {
-            CUserInfo.SetRewardPost(0, true);
+            CUserInfo.SetRewardPost((int)CSystemConfig.ESHARETYPE.FACEBOOK, true);
         }
 
         nValue = SecurityPlayerPrefs.GetInt("RewardPostTW", 0);  //twitter
         if (nValue == 0)
         {
-            CUserInfo.SetRewardPost(1, false);
+            CUserInfo.SetRewardPost((int)CSystemConfig.ESHARETYPE.TWITTER, false);
         }
         else
         {
-            CUserInfo.SetRewardPost(1, true);
+            CUserInfo.SetRewardPost((int)CSystemConfig.ESHARETYPE.TWITTER, true);
         }
 
         nValue = SecurityPlayerPrefs.GetInt("DayCharacter", 0);  //character of day
@@ -151,8 +151,8 @@ public class CLoadManager : MonoBehaviour
 
         //Achievement
         CAchievementsInfo.InitAchievementData();
-        // A fixed 8 achievements, keys "AchievementValue000" to "AchievementValue007".
-        for (int i = 0; i < 8; ++i )
+        // Keys "AchievementValue000", "AchievementValue001" and on, one per achievement.
+        for (int i = 0; i < Config.GetAchievementCnt(); ++i )
         {
             string strAchievementKey;
             int nAchievementValue;

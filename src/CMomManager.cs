@@ -27,7 +27,7 @@ public class CMomManager : MonoBehaviour
 			if (Config.IsNeverDie() == false)
 			{
 				m_bCatch = true;
-				cGamePlayManager.GameOver(0);
+				cGamePlayManager.GameOver((int)CSystemConfig.EGAMEOVER_TYPE.NORMAL);
 			}
 		}
 	}

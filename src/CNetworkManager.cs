@@ -89,7 +89,7 @@ public class CNetworkManager : MonoBehaviour
             m_mpiData[a].bActive = false;
             m_mpiData[a].nID = -1;
             m_mpiData[a].nCharacter = -1;
-            m_mpiData[a].nState = 0;
+            m_mpiData[a].nState = CSystemConfig.MULTI_STATE.LIVE;
             m_mpiData[a].nScore = 0;
             m_mpiData[a].nGameScore = 0;
             m_mpiData[a].nReadyState = CSystemConfig.MULTIROOM_READY.NOT;
@@ -184,7 +184,7 @@ public class CNetworkManager : MonoBehaviour
         m_mpiData[ nIndex ].nState = nState;
         m_mpiData[ nIndex ].nScore = nScore;
         m_mpiData[ nIndex ].nGameScore = nGameScore;
-        m_mpiData[ nIndex ].nGameState = 0;
+        m_mpiData[ nIndex ].nGameState = CSystemConfig.GAME_STATE_CHANGE.NONE;
         m_mpiData[ nIndex ].bGameBoost = false;
         m_mpiData[ nIndex ].fGameAcceleration = 0.0f;
         m_mpiData[ nIndex ].fGameMaxSpeed = fMaxSpeed;
@@ -1015,7 +1015,7 @@ public class CNetworkManager : MonoBehaviour
         }
         else if((m_nRoomState == CSystemConfig.MULTI_ROOM_STATE.GAMESTART || m_nRoomState == CSystemConfig.MULTI_ROOM_STATE.OUT))
         {
-            GameObject.FindGameObjectWithTag("UIInGameMulti").GetComponent<CUIInGameMultiManager>().SetPlayerStateByID(otherPlayer.ID, 3, 0, 0);
+            GameObject.FindGameObjectWithTag("UIInGameMulti").GetComponent<CUIInGameMultiManager>().SetPlayerStateByID(otherPlayer.ID, CSystemConfig.MULTIPLAY_RESULT_STATE.GIVEUP, 0, 0);
         }
     }
 

@@ -32,7 +32,7 @@ public class CSystemBtnManager : MonoBehaviour {
 					if (GameObject.FindGameObjectWithTag ("UIPopupCartoonNotice").GetComponent<CUICartoonNoticeManager> ().IsActive ()) {
 						GameObject.FindGameObjectWithTag ("UIPopupCartoonNotice").GetComponent<CUICartoonNoticeManager> ().Hide ();
 					} else {
-						GameObject.FindGameObjectWithTag ("UIPopupCartoonNotice").GetComponent<CUICartoonNoticeManager> ().Show (1);
+						GameObject.FindGameObjectWithTag ("UIPopupCartoonNotice").GetComponent<CUICartoonNoticeManager> ().Show ((int)CSystemConfig.CARTOON_NOTICE.QUIT);
 					}
 
 				}

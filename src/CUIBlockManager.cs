@@ -153,9 +153,9 @@ public class CUIBlockManager : MonoBehaviour {
 		int nValue = 0;
 		int nNeedBlockType = 0;
 		int nIdx = 0;
-		for(int i = 0; i < 4; ++ i)
+		for(int i = 0; i < CSystemConfig.BLOCK_BONUS_COND_MAX; ++ i)
 		{
-			nIdx = nBoardIndex * 4 + i;
+			nIdx = nBoardIndex * CSystemConfig.BLOCK_BONUS_COND_MAX + i;
 			if(i >= CBlockBonusInfo.GetBlockBonusNeedBlockTypeCnt(nIndex))
 			{
 				if(m_goFoodCnt[nIdx].activeSelf == true)
@@ -203,7 +203,7 @@ public class CUIBlockManager : MonoBehaviour {
 		
 		int nNeedBlockType = 0;
 		// check type
-		for(int i = 0; i < 4; ++ i)
+		for(int i = 0; i < CSystemConfig.BLOCK_BONUS_COND_MAX; ++ i)
 		{
 			if(i >= CBlockBonusInfo.GetBlockBonusNeedBlockTypeCnt(nSnackIndex))
 				break;
@@ -235,7 +235,7 @@ public class CUIBlockManager : MonoBehaviour {
 		if(bCheck == true)
 		{
 			// use
-			for(int i = 0; i < 4; ++ i)
+			for(int i = 0; i < CSystemConfig.BLOCK_BONUS_COND_MAX; ++ i)
 			{
 				nNeedBlockType = CBlockBonusInfo.GetBlockBonusNeedBlockType(nBlockIndex, i);
 				nCnt = CBlockBonusInfo.GetNeedBlockCnt(nBlockIndex, i, nLevel);

@@ -122,13 +122,13 @@ public class CUIUpgradeManager : MonoBehaviour
         m_uiLabelName.text = CCharactersInfo.GetCharacterName(m_nPage);
         m_uiLabelCharacter.text = CCharactersInfo.GetCharacterContent(m_nPage);
 
-        int nPlusStats = CCharactersInfo.GetLevelUpStats(m_nPage, 0);
+        int nPlusStats = CCharactersInfo.GetLevelUpStats(m_nPage, (int)CCharactersInfo.STATS.SPEED);
         if (nPlusStats > 0)
             m_uiLabelSpeed.text = CCharactersInfo.GetCharacterSpeed(m_nPage).ToString() + " (+" + nPlusStats.ToString() + ")";
         else
             m_uiLabelSpeed.text = CCharactersInfo.GetCharacterSpeed(m_nPage).ToString();
 
-        nPlusStats = CCharactersInfo.GetLevelUpStats(m_nPage, 1);
+        nPlusStats = CCharactersInfo.GetLevelUpStats(m_nPage, (int)CCharactersInfo.STATS.DAMPING);
         if (nPlusStats > 0)
             m_uiLabelDamping.text = CCharactersInfo.GetCharacterDamping(m_nPage).ToString() + " (+" + nPlusStats.ToString() + ")";
         else

@@ -218,8 +218,8 @@ public static class CUserInfo{
 	}
 	public static int	GetGameLevel()
 	{
-		// Multiplayer always reads as level 0; the saved single-player level is not changed.
-		if (IsMultiplayer())						return 0;
+		// Multiplayer always reads as EASY; the saved single-player level is not changed.
+		if (IsMultiplayer())						return (int)CSystemConfig.EGAMELEVEL.EASY;
 
 		return	m_nGameLevel;
 	}
@@ -356,11 +356,11 @@ public static class CUserInfo{
 		// Type 0 maps to the FB flag and 1 to the TW flag; IsRewardPost uses the same numbering.
 		switch (nType)
 		{
-		case	0:
+		case	(int)CSystemConfig.ESHARETYPE.FACEBOOK:
 			strKey = "RewardPostFB";
 			m_bIsRewardPostFB = bReward;
 			break;
-		case	1:
+		case	(int)CSystemConfig.ESHARETYPE.TWITTER:
 			strKey = "RewardPostTW";
 			m_bIsRewardPostTW = bReward;
 			break;
@@ -374,10 +374,10 @@ public static class CUserInfo{
 		// Any type other than 0 or 1 reads as false.
 		switch (nType)
 		{
-		case	0:
+		case	(int)CSystemConfig.ESHARETYPE.FACEBOOK:
 			bReward = m_bIsRewardPostFB;
 			break;
-		case	1:
+		case	(int)CSystemConfig.ESHARETYPE.TWITTER:
 			bReward = m_bIsRewardPostTW;
 			break;
 		}
