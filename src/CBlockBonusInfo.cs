@@ -55,14 +55,14 @@ public class CBlockBonusInfo : MonoBehaviour
 
     public static BlockBonusData SetBlockBonusData(int nIndex, int nNeedBlockTypeCnt, int[] nNeedBlockType, int[] nNeedBlockCnt, int[] nBonusValue, int nMaxLevel = 10)
     {
-        BlockBonusData nBlockBonusData;
-        nBlockBonusData.m_nIndex = nIndex;
-        nBlockBonusData.m_nNeedBlockTypeCnt = nNeedBlockTypeCnt;
-        nBlockBonusData.m_nNeedBlockType = nNeedBlockType;
-        nBlockBonusData.m_nNeedBlockCnt = nNeedBlockCnt;
-        nBlockBonusData.m_nBonusValue = nBonusValue;
-        nBlockBonusData.m_nMaxLevel = nMaxLevel;
-        return nBlockBonusData;
+        BlockBonusData cBlockBonusData;
+        cBlockBonusData.m_nIndex = nIndex;
+        cBlockBonusData.m_nNeedBlockTypeCnt = nNeedBlockTypeCnt;
+        cBlockBonusData.m_nNeedBlockType = nNeedBlockType;
+        cBlockBonusData.m_nNeedBlockCnt = nNeedBlockCnt;
+        cBlockBonusData.m_nBonusValue = nBonusValue;
+        cBlockBonusData.m_nMaxLevel = nMaxLevel;
+        return cBlockBonusData;
     }
 
     public static int GetBlockBonusLevel(int nIndex)

@@ -12,7 +12,7 @@ public class CCoinManager : MonoBehaviour
 			return;
 
 		// Collected (the event doubles it)
-		int nCoin = (int)CUserInfo.GetEvnetCoin();
+		int nCoin = (int)CUserInfo.GetEventCoin();
 		GameObject.FindGameObjectWithTag("UICoin").GetComponent<CUICoinManager>().GetCoin(nCoin);
 		cGamePlayManager.m_uiLabelCoin.text = CSystemConfig.AddCoin(nCoin).ToString();
 		GameObject.FindGameObjectWithTag("SoundsManager").GetComponent<CSoundsManager>().PlayCoin();

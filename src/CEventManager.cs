@@ -47,16 +47,16 @@ public class CEventManager : MonoBehaviour
 
     public int GetEventValue(int nIndex)
     {
-        string nKey = "Event" + nIndex.ToString("0000");
-        int nValue = SecurityPlayerPrefs.GetInt(nKey, 0);
+        string strKey = "Event" + nIndex.ToString("0000");
+        int nValue = SecurityPlayerPrefs.GetInt(strKey, 0);
 
         return nValue;
     }
 
     public void SetEventValue(int nIndex, int nValue)
     {
-        string nKey = "Event" + nIndex.ToString("0000");
-        SecurityPlayerPrefs.SetInt(nKey, nValue);
+        string strKey = "Event" + nIndex.ToString("0000");
+        SecurityPlayerPrefs.SetInt(strKey, nValue);
     }
     #endregion
 }

@@ -54,7 +54,7 @@ public class CGamePlayManager : MonoBehaviour {
 	private float			m_fMomTime;
 	private bool			m_bMomStart;
 	private int				m_nScore;
-	private float 			m_fDistanceIntarval;
+	private float 			m_fDistanceInterval;
 	private int				m_nAgainCnt;
 	private	bool			m_bWaitAgain;
 	private int				m_nBreakCnt;
@@ -65,9 +65,9 @@ public class CGamePlayManager : MonoBehaviour {
 	private float			m_fDayNightTime;
 	private int				m_nDayNightState;
 	private CFXManager		m_cFXManager;
-	private	float			m_fBootSpeed;
+	private	float			m_fBoostSpeed;
 	private	int				m_nPlayCharacter;
-	private	float			m_nDistanceIdx;
+	private	float			m_fDistanceIdx;
 	private	int				m_nDistance;
 	private	int				m_nBonusScore;
 
@@ -180,7 +180,7 @@ public class CGamePlayManager : MonoBehaviour {
 			}
 		}
 		if (bInit) {
-			m_fDistanceIntarval = 640.0f-375.0f;
+			m_fDistanceInterval = 640.0f-375.0f;
 
 			StartCoroutine ("GameProcess");
 			
@@ -284,7 +284,7 @@ public class CGamePlayManager : MonoBehaviour {
 		}
 		
 		
-		m_nDistanceIdx = 0.0f;
+		m_fDistanceIdx = 0.0f;
 		
 		m_goPlayer = GameObject.FindGameObjectWithTag ("ObjectManager").GetComponent<CObjectManager> ().GetPlayer (nIdx);
 		m_cPlayerManager = m_goPlayer.GetComponent<CPlayerManager> ();
@@ -354,9 +354,9 @@ public class CGamePlayManager : MonoBehaviour {
 		
 		m_goMainCamera.GetComponent<MotionBlur>().enabled = false;
 		
-		m_fBootSpeed = CUserInfo.GetBoostSpeed();
-		if(m_fBootSpeed <= m_fMaxSpeed + 1.0f){
-			m_fBootSpeed = m_fMaxSpeed + 1.0f;
+		m_fBoostSpeed = CUserInfo.GetBoostSpeed();
+		if(m_fBoostSpeed <= m_fMaxSpeed + 1.0f){
+			m_fBoostSpeed = m_fMaxSpeed + 1.0f;
 		}
 		
 		m_goBoostGage.transform.localRotation = Quaternion.Euler(new Vector3(0.0f,0.0f,0.0f));
@@ -440,7 +440,7 @@ public class CGamePlayManager : MonoBehaviour {
 					
 					
 				if (CUserInfo.IsBoost () == true) {
-					m_fAcceleration = m_fBootSpeed;
+					m_fAcceleration = m_fBoostSpeed;
 				}
 				
 				Vector3 vPos = Vector3.zero;
@@ -776,7 +776,7 @@ public class CGamePlayManager : MonoBehaviour {
 					if(fDistance > 20.0f){
 						m_goUIDistance.transform.localPosition = new Vector3(0,-320,0);
 					}else{
-						float fUIZPoz = m_fDistanceIntarval * (fDistance / 20.0f);
+						float fUIZPoz = m_fDistanceInterval * (fDistance / 20.0f);
 						m_goUIDistance.transform.localPosition = new Vector3(0,-55-fUIZPoz,0);
 					}
 					m_uiLabelDistance.text = fDistance.ToString("0.00") + "m";
@@ -789,10 +789,10 @@ public class CGamePlayManager : MonoBehaviour {
 				m_uiLabelScore.text = m_nScore.ToString();
 				
 				nGoIdx = m_nDistance / 1000;
-				if (nGoIdx > m_nDistanceIdx) {
-					m_nDistanceIdx = nGoIdx;
+				if (nGoIdx > m_fDistanceIdx) {
+					m_fDistanceIdx = nGoIdx;
 					
-					m_goMom.GetComponent<CMomManager>().AddSpeed (m_nDistanceIdx* 0.7f);
+					m_goMom.GetComponent<CMomManager>().AddSpeed (m_fDistanceIdx* 0.7f);
 					AddDistanceBonusCoin(nGoIdx);
 					StartCoroutine("MomCutin");
 				}
@@ -810,7 +810,7 @@ public class CGamePlayManager : MonoBehaviour {
 				if(fDistance > 20.0f){
 					m_goUIDistance.transform.localPosition = new Vector3(0,-320,0);
 				}else{
-					float fUIZPoz = m_fDistanceIntarval * (fDistance / 20.0f);
+					float fUIZPoz = m_fDistanceInterval * (fDistance / 20.0f);
 					m_goUIDistance.transform.localPosition = new Vector3(0,-55-fUIZPoz,0);
 				}
 			
@@ -840,7 +840,7 @@ public class CGamePlayManager : MonoBehaviour {
 	void PlayAgain() {
 		m_bWaitAgain = false;
 		m_bBreak = false;
-		m_cPlayerManager.NoralScale();
+		m_cPlayerManager.NormalScale();
 	}
 	
 	public bool IsWaitAgain(){
@@ -952,7 +952,7 @@ public class CGamePlayManager : MonoBehaviour {
 	#endregion //GameOver
 
 	void TipDisplay () {
-		if (CSystemConfig.GetTotlaPlayCnt () == 0) {
+		if (CSystemConfig.GetTotalPlayCnt () == 0) {
 			if (m_goBtnAccelerator.activeSelf == false) {
 				m_goBtnAccelerator.SetActive (true);
 			}
@@ -962,7 +962,7 @@ public class CGamePlayManager : MonoBehaviour {
 			m_goBtnAccelerator.transform.localPosition = new Vector3 (120, -100, 0);
 			m_goBtnAccelerator.GetComponent<CUITipManager> ().Show (CLanguageManager.GetLanguage ("Tip_accelerator_000"));
 			GameObject.FindGameObjectWithTag ("UIReady").GetComponent<CUIReadyManager> ().HideTodayCharacter ();
-		} else if (CSystemConfig.GetTotlaPlayCnt () == 1) {
+		} else if (CSystemConfig.GetTotalPlayCnt () == 1) {
 			if (m_goBtnAccelerator.activeSelf == false) {
 				m_goBtnAccelerator.SetActive (true);
 			}
@@ -972,7 +972,7 @@ public class CGamePlayManager : MonoBehaviour {
 			m_goBtnAccelerator.transform.localPosition = new Vector3 (90, 180, 0);
 			m_goBtnAccelerator.GetComponent<CUITipManager> ().Show (CLanguageManager.GetLanguage ("Tip_accelerator_001"));
 			GameObject.FindGameObjectWithTag ("UIReady").GetComponent<CUIReadyManager> ().HideTodayCharacter ();
-		} else if (CSystemConfig.GetTotlaPlayCnt () == 2) {
+		} else if (CSystemConfig.GetTotalPlayCnt () == 2) {
 			if (m_goBtnAccelerator.activeSelf == false) {
 				m_goBtnAccelerator.SetActive (true);
 			}
@@ -1138,7 +1138,7 @@ public class CGamePlayManager : MonoBehaviour {
 		return m_fGoSpeed;
 	}
 	public float GetBoostSpeed () {
-		return m_fBootSpeed;
+		return m_fBoostSpeed;
 	}
 	public int GetBonusScore () {
 		return m_nBonusScore;

@@ -717,9 +717,9 @@ public class CNetworkManager : MonoBehaviour
     // ---------------------------------------------------------------------
 
     // 해당 플레이어 마우스입력
-    public void InputMouse(int nIndex)
+    public void InputMouse(int nState)
     {
-        PV.RPC("RecvInputMouse", PhotonTargets.All, nIndex);
+        PV.RPC("RecvInputMouse", PhotonTargets.All, nState);
     }
 
     // 해당 플레이어 죽음
@@ -1223,11 +1223,11 @@ public class CNetworkManager : MonoBehaviour
 
     // 마우스 입력
     [PunRPC]
-    private void RecvInputMouse(int nIndex, PhotonMessageInfo info)
+    private void RecvInputMouse(int nState, PhotonMessageInfo info)
     {
         int nID = info.sender.ID;
-        int nIndex2 = GetPlayerIndex(nID);
-        GameObject.FindGameObjectWithTag("UIInGameMulti").GetComponent<CUIInGameMultiManager>().SetGameState(nIndex2, nIndex);
+        int nIndex = GetPlayerIndex(nID);
+        GameObject.FindGameObjectWithTag("UIInGameMulti").GetComponent<CUIInGameMultiManager>().SetGameState(nIndex, nState);
     }
 
 

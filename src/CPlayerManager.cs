@@ -10,7 +10,7 @@ public class CPlayerManager : MonoBehaviour
 	{
 		// Start line
 		transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
-		NoralScale();
+		NormalScale();
 		PlayRunIdle();
 	}
 
@@ -41,7 +41,7 @@ public class CPlayerManager : MonoBehaviour
 		transform.localScale = new Vector3(1.0f, 0.3f, 1.0f);
 	}
 
-	public void NoralScale()
+	public void NormalScale()
 	{
 		transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 	}

@@ -400,7 +400,7 @@ public static class CSystemConfig
 		SecurityPlayerPrefs.SetInt("TotalPlayCnt", nCnt);
 	}
 	
-	public static int GetTotlaPlayCnt()
+	public static int GetTotalPlayCnt()
 	{
 		return CTRAntiMemoryHack.DecryptionInt(m_nTotalPlayCnt);
 	}
@@ -411,7 +411,7 @@ public static class CSystemConfig
 		// today's count goes up twice.
 		AddTodayPlayCnt();
 
-		int nResultCount = GetTotlaPlayCnt() + 1;
+		int nResultCount = GetTotalPlayCnt() + 1;
 		SetTotalPlayCnt (nResultCount);
 
 		return nResultCount;

@@ -46,7 +46,7 @@ public class CUICartoonManager : MonoBehaviour
 		for (int a= 0; a < m_goCut.Length; a++)
 		{
 			UISprite[] uiSpriteList= m_goCut[a].GetComponentsInChildren<UISprite>();
-			foreach (UISprite uiSptite in uiSpriteList) uiSptite.alpha= 0.0f;
+			foreach (UISprite uiSprite in uiSpriteList) uiSprite.alpha= 0.0f;
 
 			UILabel[] uiLabelList= m_goCut[a].GetComponentsInChildren<UILabel>();
 			foreach (UILabel uiLabel in uiLabelList) uiLabel.alpha= 0.0f;
@@ -95,7 +95,7 @@ public class CUICartoonManager : MonoBehaviour
 
 				fAlpha+= fProcessTime * Time.deltaTime;
 
-				foreach (UISprite uiSptite in uiSpriteList) uiSptite.alpha= fAlpha;
+				foreach (UISprite uiSprite in uiSpriteList) uiSprite.alpha= fAlpha;
 				foreach (UILabel uiLabel in uiLabelList) uiLabel.alpha= fAlpha;
 
 				if (fAlpha >= 1.0f)

@@ -413,8 +413,8 @@ public class CUIInGameMultiManager : MonoBehaviour
 				
 				m_uiLabelAwardName[nIndex].text = m_mpiData[nIndex].strName;
 				m_uiLabelAwardGameScore[nIndex].text = GetPlayerGameScoreByIndex(nIndex).ToString();
-				int GameScore =  GetPlayerGameScoreByIndex(nIndex) - m_mpiData[nIndex].nGameBonusScore;
-				m_uiLabelAwardGameBonusScore[nIndex].text = "( " + GameScore.ToString() + " + " + m_mpiData[nIndex].nGameBonusScore.ToString() + " )";
+				int nGameScore =  GetPlayerGameScoreByIndex(nIndex) - m_mpiData[nIndex].nGameBonusScore;
+				m_uiLabelAwardGameBonusScore[nIndex].text = "( " + nGameScore.ToString() + " + " + m_mpiData[nIndex].nGameBonusScore.ToString() + " )";
 				if (GetPlayerGameScoreByIndex(nIndex) == 0)
 				{
 					nGetPoint = 0;
@@ -431,7 +431,7 @@ public class CUIInGameMultiManager : MonoBehaviour
 				if (nIndex == 0)
 				{
 					m_nGetMyCoin = nGetCoin;
-					CUserInfo.AddMultiSore(nGetPoint);
+					CUserInfo.AddMultiScore(nGetPoint);
 					m_cNM.SendAddScore(nGetPoint);
 				}
 			}

@@ -88,17 +88,17 @@ public class CUIMainManager : MonoBehaviour
 
 	public void UpdateSnackBubbleTip()
 	{
-		bool snackBonus = false;
+		bool bSnackBonus = false;
 		for (int i = 0; i < Config.GetBlockBonusCnt (); i++)
 		{
 			if (CheckSnackBonus (i))
 			{
-				snackBonus = true;
+				bSnackBonus = true;
 				break;
 			}
 		}
 
-		if (snackBonus) {
+		if (bSnackBonus) {
 			ShowSnackBubbleTip();
 		} else {
 			HideSnackBubbleTip();
@@ -146,15 +146,15 @@ public class CUIMainManager : MonoBehaviour
 
 	public void UpdateAchievementBubbleTip()
 	{
-		bool AchievementMax = false;
+		bool bAchievementReady = false;
 		for (int j = 0; j < Config.GetAchievementCnt(); j++)
 		{
 			if (CheckAchievement(j))
 			{
-				AchievementMax = true;
+				bAchievementReady = true;
 			}
 		}
-		if (AchievementMax) {
+		if (bAchievementReady) {
 			ShowAchievementBubbleTip();
 		} else {
 			HideAchievementBubbleTip();

@@ -194,8 +194,8 @@ public class CUIPopupMultiPlayManager : MonoBehaviour {
 
 	public void ChangeMultiMode(int nType)
 	{
-		int playType = CUserInfo.GetMultiType();
-		if( playType == nType )
+		int nPlayType = CUserInfo.GetMultiType();
+		if( nPlayType == nType )
 			return;
 
 		CUserInfo.SetMultiType(nType);

@@ -136,16 +136,16 @@ public static class CUserInfo{
 	}
 	public static float	AddBoostGage(float fGage)
 	{
-		float		fNewPercnet = GetBoostGage();
+		float		fNewGage = GetBoostGage();
 
-		fNewPercnet += fGage;
+		fNewGage += fGage;
 		// Only the lower bound is applied here. A negative fGage larger than the gauge gives 0,
 		// and no upper limit is enforced.
-		if (fNewPercnet < 0f)					fNewPercnet = 0f;
+		if (fNewGage < 0f)					fNewGage = 0f;
 
-		SetBoostGage(fNewPercnet);
+		SetBoostGage(fNewGage);
 
-		return fNewPercnet;
+		return fNewGage;
 	}
 
 	public static void	SetBoostPower(float fBoostPower)
@@ -421,7 +421,7 @@ public static class CUserInfo{
 		// Scrambled in memory only and never written to prefs.
 		m_fEventCoin = CTRAntiMemoryHack.EncryptionFloat(fBonus);
 	}
-	public static float	GetEvnetCoin()
+	public static float	GetEventCoin()
 	{
 		return	CTRAntiMemoryHack.DecryptionFloat(m_fEventCoin);
 	}
@@ -448,14 +448,14 @@ public static class CUserInfo{
 	/// <summary>
 	/// Decrypts, adds, then scrambles again. A negative nScore lowers the total.
 	/// </summary>
-	public static int	AddMultiSore(int nScore)
+	public static int	AddMultiScore(int nScore)
 	{
-		int		nSc = GetMultiScore();
-		nSc += nScore;
+		int		nMultiScore = GetMultiScore();
+		nMultiScore += nScore;
 
-		SetMultiScore(nSc);
+		SetMultiScore(nMultiScore);
 
-		return	nSc;
+		return	nMultiScore;
 	}
 
 	public static void	SetMultiType(int nType)

@@ -224,7 +224,7 @@ public static class Config
 		return m_nAchievementCnt;
 	}
 
-	public static float	GetAracdeDefaultSpeed()
+	public static float	GetArcadeDefaultSpeed()
 	{
 		return m_fArcadeDefaultSpeed;
 	}

@@ -68,7 +68,7 @@ public class SystemConfigRules
 		Assert.False(CSystemConfig.IsSound());
 		Assert.InRange(CSystemConfig.GetRemainAdsTime(), 290, 300);
 		Assert.Equal(2, CSystemConfig.GetBuyCoinCnt(3));
-		Assert.Equal(41, CSystemConfig.GetTotlaPlayCnt());
+		Assert.Equal(41, CSystemConfig.GetTotalPlayCnt());
 		Assert.Equal(0, CSystemConfig.GetTodayPlayCnt());
 		Assert.Equal("Runner 7", SecurityPlayerPrefs.GetString("MultiUserName", "00"));
 	}
