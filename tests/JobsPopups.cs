@@ -1,5 +1,5 @@
-// Jobs of the title's popups (../shared/JOBS.md 5-11), each played through the start program: a
-// prefs file, a command script, and what the game prints.
+// Jobs of the title's popups, each played through the start program: a prefs file, a command
+// script, and what the game prints.
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -7,7 +7,7 @@ using static HostRun;
 
 public class PopupJobs
 {
-	// 5. Next page, unlock (300) and the three upgrades (120 + 25 + 25) pay coins and raise the
+	// Next page, unlock (300) and the three upgrades (120 + 25 + 25) pay coins and raise the
 	// prices; the character-bonus board opens.
 	[Fact]
 	public void Upgrade_UnlockAndUpgradesPayCoins()
@@ -20,7 +20,7 @@ public class PopupJobs
 		Assert.Equal("Character Bonus", Last(s[2], "UIUpgrade/m_goBoardExDialog/m_uiLabelDialogTitle"));
 	}
 
-	// 5. The option line and the unlock price follow the page: Captain Joe's lives, none for Tommy,
+	// The option line and the unlock price follow the page: Captain Joe's lives, none for Tommy,
 	// Skater Sid's slow motion and price after Dino Dan's lives and price.
 	[Fact]
 	public void Upgrade_OptionLineAndPriceFollowThePage()
@@ -33,7 +33,7 @@ public class PopupJobs
 		Assert.Equal("3000", Last(s[2], "UIUpgrade/m_goUnlock/m_uiLabelUnlockPrice"));
 	}
 
-	// 5. A locked character is tried after a rewarded video: the run is played with it.
+	// A locked character is tried after a rewarded video: the run is played with it.
 	[Fact]
 	public void Upgrade_LockedCharacterIsTriedAfterAVideo()
 	{
@@ -43,7 +43,7 @@ public class PopupJobs
 		Assert.Equal("Character01_pain", Last(o, "UIGameOver/m_goPain/m_uiSpritePain"));
 	}
 
-	// 5. With three characters the first character bonus can be bought, once, for its 80 coins.
+	// With three characters the first character bonus can be bought, once, for its 80 coins.
 	[Fact]
 	public void Upgrade_CharacterBonusIsBoughtOnce()
 	{
@@ -54,7 +54,7 @@ public class PopupJobs
 		Assert.DoesNotContain("m_uiLabelCBCoin[0]", Shows(o)[0]);
 	}
 
-	// 6. Six products with coins and prices; a purchase answers unpaid and gives nothing.
+	// Six products with coins and prices; a purchase answers unpaid and gives nothing.
 	[Fact]
 	public void Shop_PurchaseAnswersUnpaid()
 	{
@@ -67,7 +67,7 @@ public class PopupJobs
 		Assert.DoesNotContain("m_uiLabelWebPrize", s[0]);
 	}
 
-	// 7. The video pays 20 and starts the wait; each link opens its page and pays 100, in order.
+	// The video pays 20 and starts the wait; each link opens its page and pays 100, in order.
 	[Fact]
 	public void Free_VideoAndLinksPayCoins()
 	{
@@ -81,7 +81,7 @@ public class PopupJobs
 		Assert.Equal("220", Last(s[1], "UITop/Coin"));
 	}
 
-	// 8. A draw costs 100, unlocks a new character and counts for the draws' achievement.
+	// A draw costs 100, unlocks a new character and counts for the draws' achievement.
 	[Fact]
 	public void Gacha_DrawUnlocksANewCharacter()
 	{
@@ -94,7 +94,7 @@ public class PopupJobs
 		Assert.Equal("1 / 5", Last(s[1], "UIAchievements/m_uiLabelAchievementData[7]"));
 	}
 
-	// 8. With every character owned a draw is a duplicate: the level-up popup, LUCKY only on a
+	// With every character owned a draw is a duplicate: the level-up popup, LUCKY only on a
 	// lucky roll; choosing the coin bonus pays it back.
 	[Fact]
 	public void Gacha_DuplicateOpensLevelUpAndPaysTheChosenBonus()
@@ -109,7 +109,7 @@ public class PopupJobs
 		Assert.DoesNotContain("UIPopupLevelUp", s[1]);
 	}
 
-	// 9. An upgrade spends the blocks it needs and raises the bonus.
+	// An upgrade spends the blocks it needs and raises the bonus.
 	[Fact]
 	public void Blocks_UpgradeSpendsBlocks()
 	{
@@ -120,7 +120,7 @@ public class PopupJobs
 		Assert.Equal("2", Last(s[1], "UIBlock/m_uiLabelCount[0]"));
 	}
 
-	// 9. The head-start bonus acts in the run: it starts with its points.
+	// The head-start bonus acts in the run: it starts with its points.
 	[Fact]
 	public void Blocks_HeadStartActsInTheRun()
 	{
@@ -129,7 +129,7 @@ public class PopupJobs
 		Assert.Equal("100", Last(o, "UICommonInGame/m_uiLabelScore"));
 	}
 
-	// 10. The tenth boost finishes its achievement: the title bubble shows; the claim pays blocks.
+	// The tenth boost finishes its achievement: the title bubble shows; the claim pays blocks.
 	[Fact]
 	public void Achievements_BoostsCountAndTheClaimPaysBlocks()
 	{
@@ -141,7 +141,7 @@ public class PopupJobs
 		Assert.NotEqual("0", Last(s[3], "UIBlock/m_uiLabelCount[5]"));
 	}
 
-	// 11. The collector counts the owned characters; the last page shows only its 6; picking one
+	// The collector counts the owned characters; the last page shows only its 6; picking one
 	// shows it in the upgrade popup.
 	[Fact]
 	public void Collector_PickShowsTheCharacter()

@@ -1,5 +1,5 @@
-// Jobs of the run and after it (../shared/JOBS.md 2, 3, 13, 16), each played through the start
-// program: a prefs file, a command script, and what the game prints.
+// Jobs of the run and after it, each played through the start program: a prefs file, a command
+// script, and what the game prints.
 using System.Linq;
 using Xunit;
 using static HostRun;
@@ -8,7 +8,7 @@ public class RunJobs
 {
 	const string OneRun = "tap 10\npress\nwait 3\nrelease\nwait 20\n";
 
-	// 2. The ready screen shows today's character; the kid speeds up, runs, stops, the mom catches
+	// The ready screen shows today's character; the kid speeds up, runs, stops, the mom catches
 	// up: the score is the best and goes to the leaderboard.
 	[Fact]
 	public void Run_CaughtByTheMomEndsOnTheGameOverScreen()
@@ -25,7 +25,7 @@ public class RunJobs
 		Assert.Contains("[GooglePlay] score " + nScore + " on LEADERBOARD_ID_1", o);
 	}
 
-	// 2. A start item is paid when the run starts: after its 2-second count-down the coin label
+	// A start item is paid when the run starts: after its 2-second count-down the coin label
 	// shows what is left (plus any coin picked up on the road).
 	[Fact]
 	public void Run_StartItemIsPaidAtStart()
@@ -38,7 +38,7 @@ public class RunJobs
 		Assert.Equal(70 + nPicked, LastInt(s[1], "UITop/Coin"));
 	}
 
-	// 2. Hit by a car with no life left: the punishment cartoon (RANDOM_SEED 5 puts a car there).
+	// Hit by a car with no life left: the punishment cartoon (RANDOM_SEED 5 puts a car there).
 	[Fact]
 	public void Run_HitByACarShowsThePunishment()
 	{
@@ -48,7 +48,7 @@ public class RunJobs
 		Assert.Equal("Character00_punishment", Last(o, "UIGameOver/m_goPunishment/m_uiSpritePunishment"));
 	}
 
-	// 3. The first watch-ads tap is a free gift (+100), the next a rewarded video whose bonus
+	// The first watch-ads tap is a free gift (+100), the next a rewarded video whose bonus
 	// notice pays and starts the 5-minute wait; a share pays 100 once.
 	[Fact]
 	public void GameOver_FreeGiftThenAdThenShareOnce()
@@ -64,7 +64,7 @@ public class RunJobs
 		Assert.Equal(LastInt(s[3], "UITop/Coin") + 100, LastInt(s[4], "UITop/Coin"));
 	}
 
-	// 3. The review prompt comes on the 14th play of the day, not before; writing one opens the store.
+	// The review prompt comes on the 14th play of the day, not before; writing one opens the store.
 	[Fact]
 	public void GameOver_ReviewPromptOnThe14thPlay()
 	{
@@ -78,7 +78,7 @@ public class RunJobs
 		Assert.DoesNotContain("UIPopupCartoonNotice", s[2]);
 	}
 
-	// 13. Sign in (25); after the tenth run the ranks (24) show rank 1, up 4 from the saved 5; the
+	// Sign in (25); after the tenth run the ranks (24) show rank 1, up 4 from the saved 5; the
 	// leaderboard (8) holds the score. The next launch shows it again, no arrow, and the achievement.
 	[Fact]
 	public void GooglePlay_SignInRanksAndLeaderboard()
@@ -98,7 +98,7 @@ public class RunJobs
 		Assert.Contains("[GooglePlay]   ACHIEVEMENT_ID_4: 100%", again);
 	}
 
-	// 16. No leave (59) before a room; short name -> notice, the offered one kept; lobby chat, quick
+	// No leave (59) before a room; short name -> notice, the offered one kept; lobby chat, quick
 	// match, room chat, start alone: the race, the awards, the room again; leave, log out, rename;
 	// a friend room, and the lobby chat room after it keeps a name of its own.
 	[Fact]

@@ -1,12 +1,12 @@
-// Jobs of the title screen (../shared/JOBS.md 1, 4, 12, 14, 15, 17, 18), each played through the
-// start program: a prefs file, a command script, and what the game prints.
+// Jobs of the title screen, each played through the start program: a prefs file, a command
+// script, and what the game prints.
 using System.Linq;
 using Xunit;
 using static HostRun;
 
 public class TitleJobs
 {
-	// 1. The first launch plays the intro cartoon (its voices) before the title; a later launch
+	// The first launch plays the intro cartoon (its voices) before the title; a later launch
 	// with the same prefs shows the title at once.
 	[Fact]
 	public void Launch_FirstPlaysTheIntroThenLaterOnesLoadAtOnce()
@@ -22,7 +22,7 @@ public class TitleJobs
 		Assert.Equal("EASY", Last(Shows(second)[0], "UIMain/m_uiLabelGameLevel"));
 	}
 
-	// 1. Signed in before: the launch shows the loading tip while Google Play answers, then the ranks.
+	// Signed in before: the launch shows the loading tip while Google Play answers, then the ranks.
 	[Fact]
 	public void Launch_SignsInWhenItWasOnBefore()
 	{
@@ -32,7 +32,7 @@ public class TitleJobs
 		Assert.Equal("0", Last(s[1], "UIMain/m_goRankBoard/m_uiLabelRank[0]"));
 	}
 
-	// 18. The web-login screen shows its message and growing dots until the sign-in's answer.
+	// The web-login screen shows its message and growing dots until the sign-in's answer.
 	[Fact]
 	public void WebLogin_ShownWhileTheSignInWaits()
 	{
@@ -44,7 +44,7 @@ public class TitleJobs
 		Assert.DoesNotContain("UIWebLogin", s[2]);
 	}
 
-	// 4. Arcade chosen in the mode popup (51 10): its title, its own best (not the easy one), a fixed
+	// Arcade chosen in the mode popup (51 10): its title, its own best (not the easy one), a fixed
 	// speed (a speed upgrade changes nothing) and no extra lives.
 	[Fact]
 	public void Mode_ArcadeHasItsTitleOwnBestFixedSpeedAndNoLives()
@@ -63,7 +63,7 @@ public class TitleJobs
 		Assert.Equal(LastInt(Shows(Run(Script))[3], "UIGameOver/m_goScores/m_uiScore"), nScore);
 	}
 
-	// 4. The mom runs slower in EASY than in NORMAL: the same run leaves her farther behind.
+	// The mom runs slower in EASY than in NORMAL: the same run leaves her farther behind.
 	[Fact]
 	public void Mode_MomIsSlowerInEasy()
 	{
@@ -73,7 +73,7 @@ public class TitleJobs
 		Assert.True(fMeters[0] > fMeters[1] + 1, string.Join(" ", fMeters));
 	}
 
-	// 12. Sound, voice and quality switch and are kept; a new language is saved and quits; the next
+	// Sound, voice and quality switch and are kept; a new language is saved and quits; the next
 	// launch speaks it; reset clears everything and quits, so the launch after is a first one.
 	[Fact]
 	public void Options_SettingsLanguageAndReset()
@@ -90,7 +90,7 @@ public class TitleJobs
 		Assert.Contains("[Sound] m_acVoice[0]", third);
 	}
 
-	// 14. The extra buttons (56) show and hide; the cartoon (39) plays from the title; pause (35)
+	// The extra buttons (56) show and hide; the cartoon (39) plays from the title; pause (35)
 	// freezes the run, play (36) goes on.
 	[Fact]
 	public void Pause_FreezesTheRunAndPlayGoesOn()
@@ -109,7 +109,7 @@ public class TitleJobs
 		Assert.NotNull(Last(s[2], "UIInGame/m_goBtnPause/m_goPause"));
 	}
 
-	// 15. Back on the title shows the quit notice (its More Games opens the store), again hides it;
+	// Back on the title shows the quit notice (its More Games opens the store), again hides it;
 	// it closes an open popup (achievements), not the multiplay one.
 	[Fact]
 	public void Back_TogglesTheQuitNoticeAndClosesAPopup()
@@ -125,7 +125,7 @@ public class TitleJobs
 		Assert.Equal("Connect", Last(s[3], "UIPopupMultiplay/m_goConnectServer/m_goBtnJoin/m_uiLabelBtnJoin"));
 	}
 
-	// 17. Coins, the mode, an upgrade and the mode's best survive a restart.
+	// Coins, the mode, an upgrade and the mode's best survive a restart.
 	[Fact]
 	public void Restart_KeepsCoinsModeUpgradesAndBest()
 	{
